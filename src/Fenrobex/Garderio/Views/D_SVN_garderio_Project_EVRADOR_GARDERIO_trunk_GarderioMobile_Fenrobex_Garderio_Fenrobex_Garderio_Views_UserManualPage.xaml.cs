@@ -1,0 +1,14 @@
+namespace Fenrobex.Garderio.Views
+{
+    public partial class UserManualPage : BaseContentPage
+    {
+        public UserManualPage()
+        {
+            global::Fenrobex.Garderio.App.ExecuteInTryCatch(() =>
+            {
+                // Loads the XAML, which also sets BindingContext from App.Locator.
+                InitializeComponent();
+            }, true);
+        }
+    }
+}

@@ -1,0 +1,26 @@
+namespace Fenrobex.Garderio.Views
+{
+    using Entities;
+    using Localization;
+    using Services;
+    using ViewModels;
+    using Xamarin.Forms;
+    using Xamarin.Forms.Xaml;
+
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class FirstPage : BaseContentPage
+    {
+        /// <summary>
+        /// Placeholder detail root: MainPage.InitDetails navigates from it to the real starting
+        /// page.
+        /// </summary>
+        public FirstPage()
+        {
+            App.ExecuteInTryCatch(() =>
+            {
+                InitializeComponent();
+
+            }, doBeginInvokeOnMainThread: true);
+        }
+    }
+}

@@ -1,0 +1,198 @@
+using System;
+using System.IO;
+using System.Text;
+using System.Linq;
+using Android.OS;
+using Java.IO;
+using AndroidX.Core.Content;
+using AndroidX.Core.App;
+using Android.Graphics;
+using Android;
+using Xamarin.Forms;
+using Android.Content;
+using Android.Widget;
+using Android.Content.PM;
+using Android.Net;
+using Fenrobex.Garderio.Droid;
+using Android.Runtime;
+using h = System.Linq.Enumerable;
+using Android.Hardware.Usb;
+using static Android.Provider.DocumentsContract;
+using Android.Provider;
+using Android.Database;
+
+namespace Mobile.Core.Files;
+
+public class FileHelper
+{
+    /// <summary>
+    /// Writes into the public Downloads folder and replaces any file of the same name. Returns the
+    /// full path.
+    /// </summary>
+    public string SaveToStorage(string fileName, byte[] bytes, bool setReadable = true)
+    {
+        var state = Android.OS.Environment.ExternalStorageState;
+
+        var storageDirPub = Android.OS.Environment.GetExternalStoragePublicDirectory(Android.OS.Environment.DirectoryDownloads).AbsolutePath;
+
+        var filePath = storageDirPub + "/" + fileName;
+
+        System.IO.File.WriteAllBytes(filePath, bytes);
+
+        // Make it visible to the user
+        var file = new Java.IO.File(filePath);
+
+        // Read permission for other apps follows setReadable.
+        file.SetReadable(setReadable);
+
+        return filePath;
+
+    }
+
+    /// <summary>
+    /// Lets the user pick the save location through the system create-document screen. MainActivity
+    /// must handle "SaveFileBegin" and answer with "SaveFileComplete" carrying the result intent.
+    /// </summary>
+    public void SaveToScopedStorageAndOpen(string fileName, byte[] bytes)
+    {
+        String downloadsDirectoryPath = "";
+        var state = Android.OS.Environment.ExternalStorageState;
+
+        var storageDirPub = Android.OS.Environment.GetExternalStoragePublicDirectory(Android.OS.Environment.DirectoryDownloads).AbsolutePath;
+        downloadsDirectoryPath = storageDirPub + "/" + fileName;
+
+        Intent intent = new Intent(Intent.ActionCreateDocument);
+        intent.AddCategory(Intent.CategoryOpenable);
+        intent.SetType(GetMimeType(downloadsDirectoryPath));
+        intent.PutExtra(Intent.ExtraTitle, fileName);
+        intent.PutExtra("android.provider.extra.INITIAL_URI", downloadsDirectoryPath);
+
+        // The handler unsubscribes in finally, so it serves exactly one result. A null intent or
+        // missing Data (cancelled) writes nothing.
+        Xamarin.Forms.MessagingCenter.Subscribe<MainActivity, Intent>(this, "SaveFileComplete", (sender, intent) =>
+        {
+            try
+            {
+                if (intent != null && intent.Data != null)
+                {
+                    var ostream = Android.App.Application.Context.ContentResolver.OpenOutputStream(intent.Data); 
+                    ostream.Write(bytes);
+                    ostream.Flush();
+                    ostream.Close();
+
+                    OpenFile(intent.Data);
+                }
+            }
+            catch (Exception ex)
+            {
+
+            }
+            finally
+            {
+                Xamarin.Forms.MessagingCenter.Unsubscribe<MainActivity, Intent>(this, "SaveFileComplete");
+            }
+        });
+
+        Xamarin.Forms.MessagingCenter.Send(this, "SaveFileBegin", intent);
+    }
+
+    /// <summary>
+    /// Returns the display name from the last row, or empty when the query yields no rows.
+    /// </summary>
+    public string getRealFileNameFromURI(global::Android.Net.Uri uri)
+    {
+        string result = string.Empty;
+        var projection = new string[] { MediaStore.MediaColumns.DisplayName, MediaStore.MediaColumns.MimeType, MediaStore.MediaColumns.DocumentId };
+        using (ICursor cursor = Android.App.Application.Context.ContentResolver.Query(uri, projection, null, null, null))
+        {
+            while (cursor != null && cursor.MoveToNext()) 
+            {     
+               result = cursor.GetString(cursor.GetColumnIndex(MediaStore.MediaColumns.DisplayName));
+            }
+
+        }
+        return result;
+    }
+
+    public void OpenFile(global::Android.Net.Uri uri)
+    {
+        Intent intent = new Intent(Intent.ActionView);
+        intent.SetData(uri);
+        // NewTask is required because the application context, not an activity, starts it. The
+        // grant lets the viewer read the URI.
+        intent.SetFlags(ActivityFlags.NewTask | ActivityFlags.GrantReadUriPermission | ActivityFlags.NewDocument);
+        Android.App.Application.Context.StartActivity(intent);
+    }
+
+    public void OpenFile(string filePath)
+    {
+        var file = new Java.IO.File(filePath);
+
+        // The authority must match a FileProvider declared as "<package>.fileprovider" whose paths
+        // cover this file, or GetUriForFile throws.
+        var path = AndroidX.Core.Content.FileProvider.GetUriForFile(Android.App.Application.Context, Android.App.Application.Context.PackageName + ".fileprovider", file);
+
+        Intent intent = new Intent(Intent.ActionView);
+        intent.SetDataAndType(path, GetMimeType(filePath));
+        intent.SetFlags(ActivityFlags.NewTask | ActivityFlags.GrantReadUriPermission | ActivityFlags.NewDocument);
+        Android.App.Application.Context.StartActivity(intent);
+    }
+
+    public void SaveAndOpenFile(string fileName, byte[] bytes)
+    {
+        try
+        {
+            // Android 11 and later use the picker. Older versions write straight to Downloads.
+            if (Build.VERSION.SdkInt >= BuildVersionCodes.R)
+            {
+                SaveToScopedStorageAndOpen(fileName, bytes);
+            }
+            else
+            {
+                var filePath = SaveToStorage(fileName, bytes);
+                OpenFile(filePath);
+            }
+        }
+        catch (Exception ex)
+        {
+
+        }
+    }
+
+    public string GetMimeType(string filePath)
+    {
+        string extension = System.IO.Path.GetExtension(filePath).ToLower();
+
+        string mimeType = "";
+        switch (extension)
+        {
+            case ".txt":
+                mimeType = "text/plain";
+                break;
+            case ".doc":
+            case ".docx":
+                mimeType = "application/msword";
+                break;
+            case ".pdf":
+                mimeType = "application/pdf";
+                break;
+            case ".xls":
+            case ".xlsx":
+                mimeType = "application/vnd.ms-excel";
+                break;
+            case ".jpg":
+            case ".png":
+            case ".jpeg":
+                mimeType = "image/jpeg";
+                break;
+            default:
+                mimeType = "*/*";
+                break;
+        }
+
+        return mimeType;
+    }
+
+
+
+}
