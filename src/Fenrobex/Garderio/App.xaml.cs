@@ -21,6 +21,9 @@ using Plugin.DeviceInfo;
 using System;
 using System.Threading.Tasks;
 using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+[assembly: XamlCompilation(XamlCompilationOptions.Compile)]
 
 namespace Fenrobex.Garderio
 {

@@ -14,7 +14,7 @@ using Mobile.Core.Exceptions;
 using Mobile.Core.Files;
 using Fenrobex.Garderio.Data.MobileAPI;
 using Fenrobex.Garderio.Droid.Implementations;
-using Fenrobex.Garderio.Services.SvcLocator;
+using static Fenrobex.Garderio.Services.SvcLocator;
 using Plugin.CurrentActivity;
 using Plugin.Permissions;
 using Xamarin.Forms;
@@ -53,7 +53,7 @@ namespace Fenrobex.Garderio.Droid
                 if (!SimpleIoc.Default.IsRegistered<IMobileAPI>())
                 {
                     // One instance is captured, so every resolve returns the same MobileAPI.
-                    var api = new MobileAPI();
+                    var api = new Implementations.MobileAPI();
                     SimpleIoc.Default.Register<IMobileAPI>(() => api);
                 }
 

@@ -1,4 +1,3 @@
-using Mobile.Base.Device;
 using Fenrobex.Garderio.Models.ClientDataViews;
 using System;
 

@@ -1,3 +1,5 @@
+using Fenrobex.Garderio.Enums;
+
 namespace Fenrobex.Garderio.Models
 {
     /// <summary>

@@ -1,8 +1,6 @@
 using System;
 using System.Threading.Tasks;
 using Microsoft.AppCenter.Analytics;
-using Mobile.Base.Utils;
-using Mobile.Data.Protocol;
 using Fenrobex.Garderio.Services;
 using Fenrobex.Garderio.Enums;
 using Fenrobex.Garderio.Views;

@@ -5,7 +5,6 @@ using Mobile.Interfaces.Resources;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 using GalaSoft.MvvmLight.Ioc;
-using Android.Text;
 namespace Fenrobex.Garderio.Renderers
 {
     /// <summary>

@@ -1,8 +1,6 @@
 using GalaSoft.MvvmLight.Helpers;
 using Microsoft.AppCenter.Analytics;
-using Mobile.Comm;
 using Mobile.Core.Exceptions;
-using Mobile.Core.Utilis;
 using Mobile.Interfaces.Navigation;
 using Fenrobex.Garderio.Enums;
 using Fenrobex.Garderio.Services;
@@ -63,7 +61,7 @@ namespace Fenrobex.Garderio.ViewModels
                 }
             });
 
-            return base.Initialize(parameter);
+            return base.Initialize((object)parameter);
         }
 
         private async void ContinueCommand_OnExecuteAsync(Object obj)

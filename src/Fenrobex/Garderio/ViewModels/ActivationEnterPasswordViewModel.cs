@@ -1,14 +1,12 @@
-using GalaSoft.MvvmLight.Command;
-using GalaSoft.MvvmLight.Ioc;
-using Fenrobex.Common.Resources;
+using Microsoft.AppCenter.Analytics;
+using Mobile.Interfaces.Navigation;
+using Fenrobex.Garderio.Data.MobileAPI;
 using Fenrobex.Garderio.Enums;
+using Fenrobex.Garderio.MobileAPI.Utils;
 using Fenrobex.Garderio.Models;
 using Fenrobex.Garderio.Services;
-using Fenrobex.Garderio.Services.User;
-using Fenrobex.Garderio.Utils;
-using Fenrobex.Garderio.Validators;
-using MvvmHelpers;
 using System;
+using System.Dynamic;
 using System.Threading.Tasks;
 using System.Windows.Input;
 using Xamarin.Forms;
@@ -16,160 +14,161 @@ using Xamarin.Forms;
 namespace Fenrobex.Garderio.ViewModels
 {
     /// <summary>
-    /// Sets the entry password during device activation and, depending on the device's current
-    /// status, registers, activates or confirms activation of the client.
+    /// Final activation step: sets the password, stores the service settings encrypted with it,
+    /// logs in and opens the success page.
     /// </summary>
     public class ActivationEnterPasswordViewModel : BaseViewModel
     {
-        /// <summary>
-        /// Model containing credentials.
-        /// </summary>
-        public ActivationEnterPasswordModel Model { get; private set; }
+        private string _pass1;
+        private string _pass2;
 
-        /// <summary>
-        /// Connection status of the device.
-        /// </summary>
-        public ClientStatus? ClientStatus { get; set; }
-        /// <summary>
-        /// Not read by Continue; the API call is chosen from ClientStatus alone.
-        /// </summary>
-        public ActivationType ActivationType { get; set; }
-
-        string _pass1;
-        /// <summary>
-        /// Otherwise last character is always missing.
-        /// </summary>
         public string Pass1
         {
-            get => _pass1;
-            // Trimming here also strips any leading or trailing spaces the user typed, so they
-            // never reach the server.
-            set => SetProperty(ref _pass1, value?.Trim(), true);
+            get
+            {
+                return _pass1;
+            }
+            set
+            {
+                bool flag = Set("Pass1", ref _pass1, value, false);
+                if (flag)
+                {
+                    (ContinueCommand as Command).ChangeCanExecute();
+                }
+            }
         }
 
-        string _pass2;
-        /// <summary>
-        /// Otherwise last character is always missing.
-        /// </summary>
         public string Pass2
         {
-            get => _pass2;
-            set => SetProperty(ref _pass2, value?.Trim(), true);
+            get
+            {
+                return _pass2;
+            }
+            set
+            {
+                bool flag = Set("Pass2", ref _pass2, value, false);
+                if (flag)
+                {
+                    (ContinueCommand as Command).ChangeCanExecute();
+                }
+            }
         }
 
         public ICommand ContinueCommand { get; }
 
-        public ActivationEnterPasswordViewModel()
+        public ActivationEnterPasswordViewModel(IAppNavigationService navigationService) : base(navigationService)
         {
-            this.Model = new ActivationEnterPasswordModel();
-
-            this.ContinueCommand = new AsyncCommand(() => this.Continue());
+            ContinueCommand = new Command(ContinueCommand_OnExecuteAsync, obj => ValidateInput());
         }
 
-        /// <summary>
-        /// This will be executed on pressing Continue button.
-        /// </summary>
-        public async Task Continue()
+        public override Task Initialize(dynamic parameter = null)
         {
-            // Guards against a second tap or the keyboard Go action starting a parallel request.
+            InitActivityMonitorForPasswordEntry();
+
+            return base.Initialize((object)parameter);
+        }
+
+        private void InitActivityMonitorForPasswordEntry()
+        {
+            // 180000 ms is 3 minutes; when the monitor fires, the session is ended and the user
+            // must restart activation.
+            SvcLocator.ActivityMonitor.Init(180000, () =>
+            {
+                Xamarin.Forms.Device.BeginInvokeOnMainThread(async () =>
+                {
+                    await App.UserProfileData.EndSession(false);
+
+                    await SvcLocator.DialogService.DisplayAlert("Aktivacija", "Časovna omejitev za vnos gesla je potekla. Prosimo ponovite postopek aktivacije.", "OK");
+                });
+            });
+            SvcLocator.ActivityMonitor.Start();
+        }
+
+        private async void ContinueCommand_OnExecuteAsync(Object obj)
+        {
             if (IsBusy)
                 return;
 
             try
             {
-                // Validation runs before IsBusy is set, so a rejected model never shows the busy
-                // indicator.
-                ValidatorService.ValidateException(this.Model);
-
                 IsBusy = true;
-                ClientStatusType clientStatusType;
 
-                // A null status is treated like an unregistered device, so RegisterClientAsync is
-                // called.
-                if (ClientStatus is ClientStatus clientStatus)
+                // The checks repeat ValidateInput because the command can be executed without
+                // going through CanExecute.
+                if (!ValidateInput())
                 {
-                    switch(clientStatus)
-                    {
-                        case Models.ClientStatus.RegisteredInVerification:
-                        // A device still in verification is activated, not registered again.
-                        case Models.ClientStatus.Registered:
-                            clientStatusType = ClientStatusType.Registered;
-                            break;
-
-                        case Models.ClientStatus.Status1or4:
-                            clientStatusType = ClientStatusType.Status1or4;
-                            break;
-
-                        default:
-                            clientStatusType = ClientStatusType.NotRegistered;
-                            break;
-                    }
+                    throw new Exception("Prosim vpišite vse podatke!");
                 }
-                else
-                    clientStatusType = ClientStatusType.NotRegistered;
 
-                try
+                // Matching is checked here and not in ValidateInput, so Continue becomes enabled
+                // before both fields agree.
+                if (Pass1 != Pass2)
                 {
-                    // Only Pass1 is sent; Pass2 takes part only through whatever model validation
-                    // checks.
-                    var result = clientStatusType == ClientStatusType.NotRegistered ?
-                        await App.ApiClientClass.RegisterClientAsync(App.CurrentUser.Username, this.Pass1) :
-                        clientStatusType == ClientStatusType.Registered ?
-                            await App.ApiClientClass.ActivateClientAsync(App.CurrentUser.Username, this.Pass1) :
-                            await App.ApiClientClass.ConfirmActivateClientAsync(App.CurrentUser.Username, this.Pass1);
-
-                    var message = Strings.ActivationOfDeviceMessage;
-
-                    // Any false result maps to Status1or4 regardless of the call made, which then
-                    // falls to the default branch below.
-                    var newClientStatus = result ?
-                        (clientStatusType == ClientStatusType.NotRegistered ? Models.ClientStatus.RegisteredInVerification :
-                            clientStatusType == ClientStatusType.Registered ? Models.ClientStatus.Activated :
-                                clientStatusType == ClientStatusType.Status1or4 ? Models.ClientStatus.Status1or4Activated : Models.ClientStatus.Activated) :
-                                Models.ClientStatus.Status1or4;
-
-                    switch(newClientStatus)
-                    {
-                        // Placed before the verification case so every unlisted status also
-                        // records the poll time and appends the verification text.
-                        default:
-                        case Models.ClientStatus.RegisteredInVerification:
-                            App.SettingsService.VerificationPoll = DateTime.Now;
-                            // The label's colons are removed so it reads as a sentence inside the
-                            // alert.
-                            message += $"{Environment.NewLine}{Environment.NewLine}{Strings.LblVerificationPoll.Replace(":", string.Empty)}";
-                            break;
-
-                        case Models.ClientStatus.Activated:
-                        case Models.ClientStatus.Status1or4Activated:
-                            // Only activated states persist IsRegistered; a device in verification
-                            // stays unregistered locally.
-                            await App.DataBase.SaveOrReplaceAsync(new Models.Settings() { IsRegistered = true, ClientStatus = newClientStatus });
-                            break;
-                    }
-
-                    await Application.Current.MainPage.DisplayAlertAsync(Strings.Activation, message, Strings.Ok);
-
-                    await Application.Current.SetUserContentPage();
+                    throw new Exception("Gesli se ne ujemata!");
                 }
-                catch (Exception ex)
-                {
-                    // API and navigation failures end here and are not seen by the outer
-                    // validation handler.
-                    await Application.Current.MainPage.DisplayAlertAsync(Strings.Error, ex.GetInnerExceptionMessage(), Strings.Ok);
+
+                if (!CheckInternetConnection(true))
                     return;
-                }
+
+                // SetPIN must succeed before the API info is read and stored, since an exception
+                // here skips everything that follows.
+                await Task.Run(() => { return SvcLocator.MobileAPI.SetPIN("", Pass1); });
+                MobileAPIInfo info = SvcLocator.MobileAPI.GetAPIInfo();
+
+                // Settings are stored encrypted with the new password, so the same password is
+                // needed to read them later.
+                SvcLocator.SettingService.SetEncrypted(SettingName.MobileAPISettings.ToString(), Pass1, info);
+                SvcLocator.SettingService.Set(SettingName.MobileWSAddress.ToString(), info.url);
+
+                ResponseValue resp = await Task.Run(() => { return SvcLocator.MobileAPI.SessionLogin_GetCookie(Pass1); });
+
+                // Both password fields are cleared right after login, before the response is
+                // mapped and navigation happens.
+                Pass1 = "";
+                Pass2 = "";
+
+                LoginResponse loginResponse = MobileAPIMapper.ToClass(resp);
+
+                App.UserProfileData.SetLoginData(loginResponse);
+
+                Analytics.TrackEvent("User.Activation.EnterPassword.OK");
+
+                await navigationService.NavigateTo(AppPages.LoginSuccessPage, loginResponse);
             }
-            catch (ModelValidationException vex)
+            catch (ExceptionMessage ex)
             {
-                await App.DisplayAlertAsync(vex.MessageCollection.ConvertToMessageString());
-                return;
+                await SvcLocator.ExceptionService.HandleException(ex);
+            }
+            catch (Exception ex)
+            {
+                await SvcLocator.ExceptionService.HandleException(ex);
             }
             finally
             {
-                // Runs on every exit path, including the early returns in both catch blocks.
                 IsBusy = false;
             }
+        }
+
+        private bool ValidateInput()
+        {
+
+            if (string.IsNullOrWhiteSpace(Pass1) || string.IsNullOrWhiteSpace(Pass2))
+                return false;
+
+            // Both fields must be non-blank and at least 8 characters long; equality is checked
+            // only on execute.
+            if (Pass1.Length < 8 || Pass2.Length < 8)
+                return false;
+
+
+            return true;
+        }
+
+        public override void Cleanup()
+        {
+            Pass1 = "";
+            Pass2 = "";
+            base.Cleanup();
         }
     }
 }

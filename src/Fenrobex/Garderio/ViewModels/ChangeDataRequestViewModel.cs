@@ -1,6 +1,5 @@
 using Fenrobex.Garderio.Models;
 using Fenrobex.Garderio.Services;
-using Mobile.Core.Tools;
 using Mobile.Core.Validation;
 using Mobile.Interfaces.Navigation;
 using MvvmHelpers;

@@ -1,3 +1,4 @@
+using Fenrobex.Garderio.Enums;
 using Fenrobex.Garderio.Models;
 using Fenrobex.Garderio.Models.CustomerData;
 using MvvmHelpers;
@@ -103,12 +104,12 @@ namespace Fenrobex.Garderio.ViewModels
             return clone;
         }
 
-        public static CustomerBankDataDisplayItem Create(CustomerData.Bank bank)
+        public static CustomerBankDataDisplayItem Create(Models.CustomerData.Bank bank)
         {
             return new CustomerBankDataDisplayItem { Id = bank.Tag, Title = "", Description = bank.Description, HasChildren = true, ItemType = ClientProductListItemType.Bank, Children = new ObservableRangeCollection<CustomerBankDataDisplayItem>() };
         }
 
-        public static CustomerBankDataDisplayItem Create(CustomerData.BankProduct product)
+        public static CustomerBankDataDisplayItem Create(Models.CustomerData.BankProduct product)
         {
             var prod = new CustomerBankDataDisplayItem
             {
@@ -155,7 +156,7 @@ namespace Fenrobex.Garderio.ViewModels
             return prod;
         }
 
-        public static CustomerBankDataDisplayItem Create(CustomerData.Event bankEvent)
+        public static CustomerBankDataDisplayItem Create(Models.CustomerData.Event bankEvent)
         {
             return new CustomerBankDataDisplayItem
             {

@@ -1,4 +1,3 @@
-using Fenrobex.Common.Resources;
 using Fenrobex.Garderio.Models;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

@@ -1,4 +1,3 @@
-using Mobile.Core.ViewModels;
 using Fenrobex.Garderio.ViewModels;
 using Fenrobex.Garderio.Services;
 using Mobile.Core.Behaviors;

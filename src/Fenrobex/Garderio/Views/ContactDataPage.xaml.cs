@@ -1,4 +1,3 @@
-using Fenrobex.Garderio.Resources;
 using Fenrobex.Garderio.ViewModels;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

@@ -1,7 +1,5 @@
 namespace Fenrobex.Garderio.Views
 {
-    using Entities;
-    using Localization;
     using Services;
     using ViewModels;
     using Xamarin.Forms;
@@ -20,7 +18,7 @@ namespace Fenrobex.Garderio.Views
             {
                 InitializeComponent();
 
-            }, doBeginInvokeOnMainThread: true);
+            }, endSessionOnError: true);
         }
     }
 }

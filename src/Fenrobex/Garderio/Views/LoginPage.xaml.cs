@@ -1,4 +1,3 @@
-using Fenrobex.Garderio.Helpers;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

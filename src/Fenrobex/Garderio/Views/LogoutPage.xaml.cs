@@ -13,7 +13,7 @@ namespace Fenrobex.Garderio.Views
             App.ExecuteInTryCatch(() =>
             {
                 InitializeComponent();
-            }, doBeginInvokeOnMainThread: true);
+            }, endSessionOnError: true);
         }
     }
 }

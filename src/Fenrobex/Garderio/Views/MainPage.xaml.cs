@@ -7,7 +7,6 @@ namespace Fenrobex.Garderio.Views
     using Mobile.Interfaces.Platform;
     using Mobile.Interfaces.Resources;
     using Services;
-    using Utils;
     using Xamarin.Forms;
     using Xamarin.Forms.StyleSheets;
     using Xamarin.Forms.Xaml;
@@ -27,7 +26,7 @@ namespace Fenrobex.Garderio.Views
                 }
                 InitDetails();
 
-            }, doBeginInvokeOnMainThread: true);
+            }, endSessionOnError: true);
         }
 
         public void InitDetails()

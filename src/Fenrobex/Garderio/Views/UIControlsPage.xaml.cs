@@ -2,7 +2,6 @@ using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using Fenrobex.Garderio.Controls;
 using Fenrobex.Garderio.ViewModels;
-using Fenrobex.Garderio.Helpers;
 
 namespace Fenrobex.Garderio.Views
 {

@@ -5,7 +5,6 @@ using System.Linq;
 using Android.OS;
 using Java.IO;
 using AndroidX.Core.Content;
-using AndroidX.Core.App;
 using Android.Graphics;
 using Android;
 using Xamarin.Forms;
@@ -16,8 +15,6 @@ using Android.Net;
 using Fenrobex.Garderio.Droid;
 using Android.Runtime;
 using h = System.Linq.Enumerable;
-using Android.Hardware.Usb;
-using static Android.Provider.DocumentsContract;
 using Android.Provider;
 using Android.Database;
 

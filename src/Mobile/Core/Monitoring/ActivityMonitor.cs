@@ -2,7 +2,6 @@ using System;
 using System.Threading;
 using System.Threading.Tasks;
 using Mobile.Interfaces.Monitoring;
-using static Android.OS.PowerManager;
 
 namespace Mobile.Core.Monitoring;
 

@@ -1,6 +1,5 @@
 using System;
 using System.Reflection;
-using static Android.InputMethodServices.Keyboard;
 using Mobile.Interfaces.Platform;
 using System.Resources;
 

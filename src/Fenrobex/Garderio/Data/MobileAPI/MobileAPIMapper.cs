@@ -2,7 +2,7 @@ using Mobile.Core.Serialization;
 using Fenrobex.Garderio.MobileAPI.Utils;
 using Fenrobex.Garderio.Models;
 using Fenrobex.Garderio.Models.ClientDataViews;
-using Fenrobex.Garderio.Services.SvcLocator;
+using static Fenrobex.Garderio.Services.SvcLocator;
 using System.Collections.Generic;
 using System.Linq;
 using Fenrobex.Garderio.Models.CustomerData;
