@@ -25,7 +25,7 @@ namespace Fenrobex.Garderio.ViewModels
         public DeactivateViewModel DeactivateViewModel => Get<DeactivateViewModel>();
         public ChangePasswordViewModel ChangePasswordViewModel => Get<ChangePasswordViewModel>();
         public AboutViewModel AboutViewModel => Get<AboutViewModel>();
-//TMP        public ClientDetailsViewModel ClientDetailsViewModel => Get<ClientDetailsViewModel>();
+        public ClientDetailsViewModel ClientDetailsViewModel => Get<ClientDetailsViewModel>();
         public ClientDataViewSearchViewModel ClientDataViewSearchViewModel => Get<ClientDataViewSearchViewModel>();
         public ChangeDataRequestViewModel ChangeDataRequestViewModel => Get<ChangeDataRequestViewModel>();
         public PrintPDFViewModel PrintPDFViewModel => Get<PrintPDFViewModel>();

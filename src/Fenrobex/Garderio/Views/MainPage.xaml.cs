@@ -25,6 +25,8 @@ namespace Fenrobex.Garderio.Views
                     Resources.Add(styleSheet);
                 }
                 InitDetails();
+                // The menu needs the same start as after a session change.
+                Device.BeginInvokeOnMainThread(async () => await InitMenu());
 
             }, endSessionOnError: true);
         }
