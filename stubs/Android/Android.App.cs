@@ -58,13 +58,6 @@ namespace Android.App
             return activity;
         }
 
-        /// <summary>The phone is switched off: every activity stops and goes, top first.</summary>
-        public static void StopAll()
-        {
-            foreach (var activity in Enumerable.Reverse(Stack.ToList())) { activity.OnPause(); activity.OnStop(); activity.OnDestroy(); }
-            Stack.Clear();
-        }
-
         protected virtual void OnCreate(Bundle savedInstanceState) { }
         protected virtual void OnStart() { }
         protected virtual void OnResume() { }

@@ -21,7 +21,8 @@ namespace Android.Content
 
         /// <summary>Another app answers: a viewer opens the file or link.</summary>
         public void StartActivity(Intent intent) =>
-            Host.Say(intent.Action == Intent.ActionView ? $"opened {intent.Data?.Path} ({intent.Type})" : "started " + intent.Action);
+            Host.Say(intent.Action != Intent.ActionView ? "started " + intent.Action
+                : $"opened {intent.Data?.Path}" + (intent.Type == null ? "" : $" ({intent.Type})"));
     }
 
     [Flags]

@@ -3,7 +3,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.IO.IsolatedStorage;
 using System.Linq;
 using System.Reflection;
 using System.Threading;
@@ -111,7 +110,7 @@ namespace Garderio.Stubs
     public static class HeadlessForms
     {
         public static readonly List<PendingAlert> Alerts = new List<PendingAlert>();
-        public static IReadOnlyList<Page> VisiblePages { get; internal set; } = new List<Page>();
+        public static IReadOnlyList<Page> VisiblePages { get; private set; } = new List<Page>();
 
         /// <summary>Sends appearing to pages that became visible and disappearing to those that went.</summary>
         public static void Update()
@@ -144,7 +143,7 @@ namespace Garderio.Stubs
         public string RuntimePlatform => Device.Android;
         public OSAppTheme RequestedTheme => OSAppTheme.Light;
 
-        public void BeginInvokeOnMainThread(Action action) => MainLoop.Current.Post(_ => action(), null);
+        public void BeginInvokeOnMainThread(Action action) => MainLoop.Run(action);
         public Ticker CreateTicker() => new HeadlessTicker();
         public Assembly[] GetAssemblies() => AppDomain.CurrentDomain.GetAssemblies()
             .Concat(new[] { typeof(Xamarin.Forms.Xaml.Extensions).Assembly }).Distinct().ToArray();
@@ -163,7 +162,7 @@ namespace Garderio.Stubs
         public void StartTimer(TimeSpan interval, Func<bool> callback)
         {
             Timer timer = null;
-            timer = new Timer(_ => MainLoop.Current.Post(__ => { if (!callback()) timer.Dispose(); else timer.Change(interval, Timeout.InfiniteTimeSpan); }, null));
+            timer = new Timer(_ => MainLoop.Run(() => { if (!callback()) timer.Dispose(); else timer.Change(interval, Timeout.InfiniteTimeSpan); }));
             timer.Change(interval, Timeout.InfiniteTimeSpan);
         }
     }
@@ -171,7 +170,7 @@ namespace Garderio.Stubs
     class HeadlessTicker : Ticker
     {
         Timer timer;
-        protected override void EnableTimer() => timer = new Timer(_ => MainLoop.Current.Post(__ => SendSignals(), null), null, 16, 16);
+        protected override void EnableTimer() => timer = new Timer(_ => MainLoop.Run(() => SendSignals()), null, 16, 16);
         protected override void DisableTimer() { timer?.Dispose(); timer = null; }
     }
 

@@ -1,7 +1,6 @@
 // The stand-in phone's own side of the stand-ins (no real library): where the device keeps its data,
 // where Android-side effects are reported, and the app's manifest.
 using System;
-using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
 using System.Xml.Linq;
@@ -39,17 +38,6 @@ namespace Garderio.Stubs
             IsKilled = true;
             Say("app closed");
             Killed?.Invoke();
-        }
-
-        /// <summary>A new device process: nothing killed, no activities, no alerts.</summary>
-        public static void Reset()
-        {
-            IsKilled = false;
-            Killed = null;
-            manifest = null;
-            Android.App.Activity.Stack.Clear();
-            HeadlessForms.Alerts.Clear();
-            HeadlessForms.VisiblePages = new List<Xamarin.Forms.Page>();
         }
 
         /// <summary>The app's assembly (that of the launched activity), holding AndroidManifest.xml.</summary>

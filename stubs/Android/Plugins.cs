@@ -134,28 +134,29 @@ namespace Plugin.Settings
     {
         string File => Host.DataFile("settings.xml");
 
-        Dictionary<string, string> Load() => System.IO.File.Exists(File)
-            ? XElement.Load(File).Elements("setting").ToDictionary(e => (string)e.Attribute("key"), e => e.Value)
-            : new Dictionary<string, string>();
-
-        void Save(Dictionary<string, string> values) =>
-            new XElement("settings", values.Select(v => new XElement("setting", new XAttribute("key", v.Key), v.Value))).Save(File);
-
-        bool Set(string key, string value)
+        T Locked<T>(Func<Dictionary<string, string>, T> use)
         {
-            lock (this) { var values = Load(); values[key] = value; Save(values); }
+            lock (this)
+            {
+                var values = System.IO.File.Exists(File)
+                    ? XElement.Load(File).Elements("setting").ToDictionary(e => (string)e.Attribute("key"), e => e.Value)
+                    : new Dictionary<string, string>();
+                return use(values);
+            }
+        }
+
+        bool Save(Dictionary<string, string> values)
+        {
+            new XElement("settings", values.Select(v => new XElement("setting", new XAttribute("key", v.Key), v.Value))).Save(File);
             return true;
         }
 
-        public string GetValueOrDefault(string key, string defaultValue) => Load().TryGetValue(key, out var v) ? v : defaultValue;
-        public int GetValueOrDefault(string key, int defaultValue) => Load().TryGetValue(key, out var v) && int.TryParse(v, out var i) ? i : defaultValue;
-        public bool AddOrUpdateValue(string key, string value) => Set(key, value);
-        public bool AddOrUpdateValue(string key, int value) => Set(key, value.ToString());
-        public bool Contains(string key) => Load().ContainsKey(key);
-        public void Remove(string key)
-        {
-            lock (this) { var values = Load(); if (values.Remove(key)) Save(values); }
-        }
+        public string GetValueOrDefault(string key, string defaultValue) => Locked(v => v.TryGetValue(key, out var s) ? s : defaultValue);
+        public int GetValueOrDefault(string key, int defaultValue) => int.TryParse(GetValueOrDefault(key, null), out var i) ? i : defaultValue;
+        public bool AddOrUpdateValue(string key, string value) => Locked(v => { v[key] = value; return Save(v); });
+        public bool AddOrUpdateValue(string key, int value) => AddOrUpdateValue(key, value.ToString());
+        public bool Contains(string key) => Locked(v => v.ContainsKey(key));
+        public void Remove(string key) => Locked(v => v.Remove(key) && Save(v));
     }
 }
 

@@ -14,39 +14,70 @@ using ZXing.Net.Mobile.Forms;
 
 namespace Garderio.Phone
 {
-    public class Phone : IDisposable
+    /// <summary>
+    /// The phone for callers (the command line, tests): each Start is a new device process, an AppDomain of its own,
+    /// so nothing of an earlier run (static state of the app and its libraries) carries over; only the data folder does.
+    /// A switched-off phone's domain stays loaded, idle: unloading it crashed Mono.
+    /// </summary>
+    public sealed class Phone : IDisposable
     {
-        readonly List<string> said = new List<string>();
-        public MainLoop Loop { get; }
-        public bool Closed => Host.IsKilled;
-        /// <summary>How long the app must stay idle before the screen is read, and the longest wait.</summary>
-        public TimeSpan Quiet = TimeSpan.FromMilliseconds(200), MaxWait = TimeSpan.FromSeconds(30);
-
-        Phone(string dataDir)
-        {
-            Host.Reset();
-            Host.DataDir = dataDir;
-            Host.Say = line => { lock (said) said.Add(line); };
-            Loop = new MainLoop();
-            Host.Killed += Loop.Stop;
-        }
+        Handset handset;
 
         /// <summary>Switches the phone on with the data folder (null: GARDERIO_PHONE_DATA or ~/.garderio-phone) and starts the activity.</summary>
         public static Phone Start(string launcherActivity, string dataDir = null)
         {
+            var setup = AppDomain.CurrentDomain.SetupInformation;
+            setup.ApplicationBase = System.IO.Path.GetDirectoryName(new Uri(typeof(Handset).Assembly.CodeBase).LocalPath);
+            setup.ShadowCopyFiles = "false";
+            var domain = AppDomain.CreateDomain("phone", null, setup);
+            var handset = (Handset)domain.CreateInstanceAndUnwrap(typeof(Handset).Assembly.FullName, typeof(Handset).FullName);
+            handset.Start(launcherActivity, dataDir);
+            return new Phone { handset = handset };
+        }
+
+        /// <summary>Runs one command line; returns the phone's messages (files, links, app closed, problems with the command) and the screen.</summary>
+        public string Execute(string command) => handset.Execute(command);
+        /// <summary>The phone's messages since the last screen, then the visible screen.</summary>
+        public string Screen() => handset.Screen();
+        public bool Closed => handset.Closed;
+        /// <summary>Runs code in the phone's process on its main loop, waits until idle and returns the result as text.
+        /// The code crosses into the phone's AppDomain, so it must be a lambda that captures no variables.</summary>
+        public string Run(Func<object> code) => handset.Run(code);
+
+        public void Dispose()
+        {
+            handset?.Dispose();
+            handset = null;
+        }
+    }
+
+    /// <summary>The device inside its process: main loop, screen and touch.</summary>
+    public class Handset : MarshalByRefObject, IDisposable
+    {
+        readonly List<string> said = new List<string>();
+        MainLoop Loop;
+        public bool Closed => Host.IsKilled;
+        /// <summary>How long the app must stay idle before the screen is read, and the longest wait.</summary>
+        public TimeSpan Quiet = TimeSpan.FromMilliseconds(200), MaxWait = TimeSpan.FromSeconds(30);
+
+        public override object InitializeLifetimeService() => null;
+
+        public void Start(string launcherActivity, string dataDir)
+        {
             var app = typeof(Fenrobex.Garderio.App).Assembly;
             var type = app.GetType(launcherActivity) ?? app.GetTypes().FirstOrDefault(t => t.Name == launcherActivity)
                 ?? throw new ArgumentException("no activity " + launcherActivity);
-            var phone = new Phone(dataDir);
+            Host.DataDir = dataDir;
+            Host.Say = line => { lock (said) said.Add(line); };
+            Loop = new MainLoop();
+            Host.Killed += Loop.Stop;
             Host.AppAssembly = type.Assembly;
-            phone.Loop.Post(_ => Activity.Launch(type), null);
-            phone.WaitIdle();
-            return phone;
+            Loop.Post(_ => Activity.Launch(type), null);
+            WaitIdle();
         }
 
         public void WaitIdle() => Loop.WaitIdle(Quiet, MaxWait, () => HeadlessForms.Alerts.Count > 0);
 
-        /// <summary>Runs one command line and returns what the phone then shows: its messages and the screen.</summary>
         public string Execute(string command)
         {
             command = command.Trim();
@@ -55,15 +86,27 @@ namespace Garderio.Phone
             var rest = space < 0 ? "" : command.Substring(space + 1).Trim();
             string note = null;
             if (Closed) note = "the app is closed";
-            else if (verb == "wait") Thread.Sleep(TimeSpan.FromSeconds(double.Parse(rest, CultureInfo.InvariantCulture)));
             else if (verb == "quit") { Dispose(); return ""; }
-            else note = Loop.Invoke(() => Do(verb, rest));
+            else if (verb == "wait") Thread.Sleep(TimeSpan.FromSeconds(double.TryParse(rest, NumberStyles.Float, CultureInfo.InvariantCulture, out var s) ? s : 1));
+            else note = Loop.Invoke(() =>
+            {
+                try { return Do(verb, rest); }
+                catch (Exception e) { Console.Error.WriteLine(e); return $"unhandled exception: {e.GetType().Name}: {e.Message}"; }
+            });
             WaitIdle();
             return Screen(note);
         }
 
-        /// <summary>The phone's messages since the last screen, then the visible screen.</summary>
-        public string Screen(string note = null)
+        public string Screen() => Screen(null);
+
+        public string Run(Func<object> code)
+        {
+            var result = Loop.Invoke(code);
+            WaitIdle();
+            return result?.ToString();
+        }
+
+        string Screen(string note)
         {
             var text = new StringBuilder();
             lock (said) { foreach (var line in said) text.AppendLine(line); said.Clear(); }
@@ -72,11 +115,7 @@ namespace Garderio.Phone
             return text.ToString();
         }
 
-        public void Dispose()
-        {
-            if (!Closed) Loop.Invoke(() => { Activity.StopAll(); return 0; });
-            Loop.Stop();
-        }
+        public void Dispose() => Loop.Stop();
 
         // ---- the screen ----
 
@@ -175,10 +214,13 @@ namespace Garderio.Phone
 
         static string Do(string verb, string rest)
         {
-            if (verb == "back") { if (Activity.Top == null) return "no activity"; Activity.Top.OnBackPressed(); return null; }
+            var alert = HeadlessForms.Alerts.FirstOrDefault();
             if (verb == "answer") return Answer(rest);
+            if (verb == "back" && alert != null) { alert.Answer(null); return null; }
+            if (verb == "back") { if (Activity.Top == null) return "no activity"; Activity.Top.OnBackPressed(); return null; }
             if (verb == "scan")
                 return Leaf == null || !All(Leaf).OfType<ZXingScannerView>().Any(c => c.See(rest)) ? "the camera is not scanning" : null;
+            if (alert != null) return "an alert is open: answer it first";
             Activity.Top?.DispatchTouchEvent(new MotionEvent());
             switch (verb)
             {
@@ -205,8 +247,15 @@ namespace Garderio.Phone
 
         static string Tap(string key)
         {
-            var target = Find(Visible<Element>().Where(e => e is Button || e is Label),
-                e => e is Button b ? new[] { b.Text } : new[] { LabelText((Label)e) }.Concat(((Label)e).FormattedText?.Spans.Select(s => s.Text) ?? new string[0]), key);
+            var tools = HeadlessForms.VisiblePages.Where(p => p != Drawer?.Master).SelectMany(p => p.ToolbarItems);
+            var target = Find(Visible<Element>().Where(e => e is Button || e is Label).Concat(tools), e =>
+                e is Button b ? new[] { b.Text } : e is ToolbarItem t ? new[] { t.Text }
+                : new[] { LabelText((Label)e) }.Concat(((Label)e).FormattedText?.Spans.Select(s => s.Text) ?? new string[0]), key);
+            if (target is ToolbarItem tool)
+            {
+                ((IMenuItemController)tool).Activate();
+                return null;
+            }
             if (target is Button button)
             {
                 if (!button.IsEnabled) return $"({button.Text}) is disabled";
@@ -226,10 +275,7 @@ namespace Garderio.Phone
                 foreach (var tap in taps) tap.SendTapped(label);
                 return null;
             }
-            var tool = Find(HeadlessForms.VisiblePages.Where(p => p != Drawer?.Master).SelectMany(p => p.ToolbarItems), t => new[] { t.Text }, key);
-            if (tool == null) return "nothing to tap: " + key;
-            ((IMenuItemController)tool).Activate();
-            return null;
+            return "nothing to tap: " + key;
         }
 
         /// <summary>Texts that name an element: its own, and the labels beside it.</summary>
@@ -288,7 +334,8 @@ namespace Garderio.Phone
 
         static string Check(string text)
         {
-            var box = Find(Visible<CheckBox>(), c => Names(c, null), text);
+            var boxes = Visible<CheckBox>().ToList();
+            var box = Choose(boxes, c => null, text, out var rest) is CheckBox b && rest == "" ? b : Find(boxes, c => Names(c, null), text);
             if (box == null) return Tap(text);
             box.IsChecked = !box.IsChecked;
             return null;

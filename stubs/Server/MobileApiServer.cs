@@ -384,17 +384,20 @@ namespace Garderio.Server
                 case "GET_REQUEST_LIST":
                     return new object[] { "REQUEST_LIST_XML", Reply(type, _data.Element("POIZVEDBA_KOMITENTA")) };
                 case "GET_VIEW_LIST":
-                    var views = _data.Element("Views").Elements("POIZVEDBA").Where(v => InRange(input, ParseDate((string)v.Element("DATUM_POIZVEDBE"))));
+                    var inViewPeriod = Period(input);
+                    var views = _data.Element("Views").Elements("POIZVEDBA").Where(v => inViewPeriod(ParseDate((string)v.Element("DATUM_POIZVEDBE"))));
                     return new object[] { "VIEW_LIST_XML", Xml(new XElement("root", views)) };
                 case "GET_PAYMENT_LIST":
+                    var inPaymentPeriod = Period(input);
                     var payments = Table("PLACILO", "DATUM", typeof(DateTime), "ZNESEK", typeof(decimal), "OPIS", typeof(string));
-                    foreach (var p in _data.Element("Payments").Elements("PLACILO").Where(p => InRange(input, ParseDate((string)p.Element("DATUM")))))
+                    foreach (var p in _data.Element("Payments").Elements("PLACILO").Where(p => inPaymentPeriod(ParseDate((string)p.Element("DATUM")))))
                         payments.Rows.Add(ParseDate((string)p.Element("DATUM")), (decimal)p.Element("ZNESEK"), (string)p.Element("OPIS"));
                     return new object[] { "PAYMENT_LIST", Xml(payments) };
                 case "GET_COMPLAINT_LIST":
+                    var inComplaintPeriod = Period(input);
                     var complaints = Table("ZAHTEVEK", "ID_KOM_REKLAMACIJA", typeof(int), "STEVILKA_ZAHTEVKA_PRIKAZ", typeof(string), "DATUM", typeof(DateTime),
                         "CLANICA", typeof(string), "ID_POSEL", typeof(int), "TIP_NAPAKE", typeof(int), "OPIS", typeof(string));
-                    foreach (var c in _complaints.Where(c => InRange(input, ParseDate(c["DATUM"]))))
+                    foreach (var c in _complaints.Where(c => inComplaintPeriod(ParseDate(c["DATUM"]))))
                         complaints.Rows.Add(int.Parse(c["ID_KOM_REKLAMACIJA"]), c["STEVILKA_ZAHTEVKA_PRIKAZ"], ParseDate(c["DATUM"]),
                             c["CLANICA"], int.Parse(c["ID_POSEL"]), int.Parse(c["TIP_NAPAKE"]), c["OPIS"]);
                     return new object[] { "COMPLAINT_LIST", Xml(complaints) };
@@ -465,32 +468,28 @@ namespace Garderio.Server
         }
 
         /// <summary>
-        /// DATE_FROM mora biti vsaj 01.01.2000 in DATE_TO ne pred njim; primerjamo po dnevih.
+        /// Obdobje DATE_FROM..DATE_TO po dnevih; DATE_FROM mora biti vsaj 01.01.2000, DATE_TO ne pred njim.
         /// </summary>
-        private static bool InRange(Dictionary<string, string> input, DateTime date)
+        private static Func<DateTime, bool> Period(Dictionary<string, string> input)
         {
-            DateTime from, to;
-            try
-            {
-                from = ParseDate(Param(input, "DATE_FROM"));
-            }
-            catch (FormatException)
-            {
-                from = DateTime.MinValue;
-            }
+            DateTime from = ParseDateOrMin(Param(input, "DATE_FROM")), to = ParseDateOrMin(Param(input, "DATE_TO"));
             if (from < MinDate)
                 throw Error(MobileErrorCode.DateFromInvalid, "Datum od mora biti vsaj 01.01.2000.");
+            if (to < from)
+                throw Error(MobileErrorCode.DateToInvalid, "Datum do ne sme biti pred datumom od.");
+            return date => date.Date >= from.Date && date.Date <= to.Date;
+        }
+
+        private static DateTime ParseDateOrMin(string text)
+        {
             try
             {
-                to = ParseDate(Param(input, "DATE_TO"));
+                return ParseDate(text);
             }
             catch (FormatException)
             {
-                to = DateTime.MinValue;
+                return DateTime.MinValue;
             }
-            if (to < from)
-                throw Error(MobileErrorCode.DateToInvalid, "Datum do ne sme biti pred datumom od.");
-            return date.Date >= from.Date && date.Date <= to.Date;
         }
 
         private IEnumerable<XElement> Banks() => _data.Element("Banks").Elements("BANKA");

@@ -24,7 +24,11 @@ namespace Fenrobex.Garderio.ViewModels
         public bool AreConditionsAccepted
         {
             get => _areConditionsAccepted;
-            set => Set(nameof(AreConditionsAccepted), ref _areConditionsAccepted, value);
+            set
+            {
+                if (Set(nameof(AreConditionsAccepted), ref _areConditionsAccepted, value))
+                    (ContinueCommand as Command).ChangeCanExecute();
+            }
         }
 
         public ICommand ShowGeneralConditionsCommand { get; }
@@ -33,7 +37,7 @@ namespace Fenrobex.Garderio.ViewModels
         public LoginSuccessViewModel(IAppNavigationService navigationService) : base(navigationService)
         {
             ShowGeneralConditionsCommand = new Command(async () => await ShowGeneralConditions());
-            ContinueCommand = new Command(ContinueCommand_OnExecuteAsync);
+            ContinueCommand = new Command(ContinueCommand_OnExecuteAsync, obj => AreConditionsAccepted);
         }
 
         /// <summary>
@@ -48,7 +52,7 @@ namespace Fenrobex.Garderio.ViewModels
 
         private async void ContinueCommand_OnExecuteAsync(object obj)
         {
-            if (IsBusy || !AreConditionsAccepted)
+            if (IsBusy)
                 return;
 
             try
