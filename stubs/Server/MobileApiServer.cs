@@ -77,7 +77,7 @@ namespace Garderio.Server
             }
         }
 
-        public static string DefaultDataFile => Path.Combine(Path.GetDirectoryName(typeof(MobileApiServer).Assembly.Location), "data.xml");
+        public static string DefaultDataFile => Path.Combine(Path.GetDirectoryName(new Uri(typeof(MobileApiServer).Assembly.CodeBase).LocalPath), "data.xml");
 
         public int Port { get; }
 
