@@ -61,7 +61,12 @@ namespace Fenrobex.Garderio.Models
                 // The server logout is skipped without a cookie or a data connection, but local
                 // state is still cleared below.
                 if (!string.IsNullOrEmpty(App.UserProfileData.Cookie) && SvcLocator.PlatformUtils.HasDataConnection())
-                    SvcLocator.MobileAPI.SessionLogOut(App.UserProfileData.Cookie);
+                {
+                    // A logout the server refuses (expired session, unknown device) is ignored
+                    // with ignorePossibleException, so the local state is still cleared.
+                    try { SvcLocator.MobileAPI.SessionLogOut(App.UserProfileData.Cookie); }
+                    catch (Exception) when (ignorePossibleException) { }
+                }
 
                 Analytics.TrackEvent("User.Session.End");
                 // API state is reset before the profile, and both before the menu rebuild.
@@ -71,8 +76,8 @@ namespace Fenrobex.Garderio.Models
             }
             catch (Exception exc)
             {
-                // Any throw skips the remaining steps; with ignorePossibleException the error is
-                // also not reported.
+                // Any other throw skips the remaining steps; with ignorePossibleException the
+                // error is also not reported.
                 if (!ignorePossibleException)
                     await SvcLocator.ExceptionService.HandleException(exc, true, true);
             }

@@ -127,6 +127,9 @@ namespace Fenrobex.Garderio.ViewModels
                 Pass1 = "";
                 Pass2 = "";
 
+                // The time limit is for entering the password only; it is over once logged in.
+                SvcLocator.ActivityMonitor.Stop();
+
                 LoginResponse loginResponse = MobileAPIMapper.ToClass(resp);
 
                 App.UserProfileData.SetLoginData(loginResponse);

@@ -36,6 +36,9 @@ namespace Fenrobex.Garderio.ViewModels
                 if (!string.IsNullOrEmpty(cookie))
                     await Task.Run(() => SvcLocator.MobileAPI.UnregisterDevice(cookie));
 
+                // The unregistered device's session is gone on the server: no logout is sent for it.
+                App.UserProfileData.Reset();
+
                 SvcLocator.SettingService.Remove(SettingName.MobileAPISettings.ToString());
                 SvcLocator.SettingService.Remove(SettingName.MobileWSAddress.ToString());
 
