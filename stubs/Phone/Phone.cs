@@ -242,7 +242,7 @@ namespace Garderio.Phone
         static T Find<T>(IEnumerable<T> candidates, Func<T, IEnumerable<string>> texts, string key) where T : class
         {
             var list = candidates.ToList();
-            return list.FirstOrDefault(c => texts(c).Any(t => Same(t, key))) ?? list.FirstOrDefault(c => texts(c).Any(t => Has(t, key)));
+            return list.FirstOrDefault(c => texts(c).Any(t => t?.Trim() == key.Trim())) ?? list.FirstOrDefault(c => texts(c).Any(t => Same(t, key))) ?? list.FirstOrDefault(c => texts(c).Any(t => Has(t, key)));
         }
 
         static string Tap(string key)
