@@ -32,6 +32,9 @@ namespace Garderio.Stubs
         public static event Action Killed;
         public static bool IsKilled { get; private set; }
 
+        /// <summary>The device's network; the phone's "network off" takes it away.</summary>
+        public static bool Online { get; set; } = true;
+
         public static void Kill()
         {
             if (IsKilled) return;

@@ -1,4 +1,4 @@
-// Stands in for the App Center SDK (calls written as a line to stderr), Plugin.Connectivity (connected),
+// Stands in for the App Center SDK (calls written as a line to stderr), Plugin.Connectivity (the phone's network),
 // Plugin.DeviceInfo (a stable id kept in the phone's data folder), Plugin.Settings (kept in the phone's data
 // folder), Plugin.Permissions (granted), Plugin.CurrentActivity and Xamarin.Essentials' Connectivity and Launcher.
 using System;
@@ -48,7 +48,7 @@ namespace Plugin.Connectivity
 {
     public static class CrossConnectivity
     {
-        class Connected : Abstractions.IConnectivity { public bool IsConnected => true; }
+        class Connected : Abstractions.IConnectivity { public bool IsConnected => Host.Online; }
         public static bool IsSupported => true;
         public static Abstractions.IConnectivity Current { get; } = new Connected();
     }
@@ -211,7 +211,7 @@ namespace Xamarin.Essentials
 
     public static class Connectivity
     {
-        public static NetworkAccess NetworkAccess => NetworkAccess.Internet;
+        public static NetworkAccess NetworkAccess => Host.Online ? NetworkAccess.Internet : NetworkAccess.None;
     }
 
     public static class Launcher

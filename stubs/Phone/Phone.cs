@@ -126,8 +126,12 @@ namespace Garderio.Phone
         static IEnumerable<Element> Roots() =>
             (Drawer?.IsPresented == true ? new Element[] { Drawer.Master, Leaf } : new Element[] { Leaf }).Where(r => r != null);
 
+        // List rows are numbered across the screen, as the row command counts them.
+        static int rowNumber;
+
         static string Render()
         {
+            rowNumber = 0;
             var text = new StringBuilder();
             var leaf = Leaf;
             if (leaf == null) return "(blank screen)\n";
@@ -155,7 +159,7 @@ namespace Garderio.Phone
             var own = Describe(element);
             if (own != null) lines.Add(own);
             if (element is ListView list)
-                lines.AddRange(Rows(list).Select(r => $"  {r.Index + 1}. {r.Text}"));
+                lines.AddRange(Rows(list).Select(r => $"  {++rowNumber}. {r.Text}"));
             else if (!(element is Label))
             {
                 var children = Children(element).SelectMany(Lines).ToList();
@@ -218,6 +222,7 @@ namespace Garderio.Phone
             if (verb == "answer") return Answer(rest);
             if (verb == "back" && alert != null) { alert.Answer(null); return null; }
             if (verb == "back") { if (Activity.Top == null) return "no activity"; Activity.Top.OnBackPressed(); return null; }
+            if (verb == "network") { Host.Online = rest.Trim() != "off"; return "network " + (Host.Online ? "on" : "off"); }
             if (verb == "scan")
                 return Leaf == null || !All(Leaf).OfType<ZXingScannerView>().Any(c => c.See(rest)) ? "the camera is not scanning" : null;
             if (alert != null) return "an alert is open: answer it first";

@@ -1,5 +1,5 @@
 // The phone's command line: mono Garderio.Phone.exe [--data DIR] [--reset] <launcher activity type>, then one
-// command a line on stdin (tap, type, pick, date, check, row, menu, back, scan, answer, wait, quit).
+// command a line on stdin (tap, type, pick, date, check, row, menu, back, scan, network on|off, answer, wait, quit).
 using System;
 using System.IO;
 using System.Linq;

@@ -121,5 +121,18 @@ namespace Garderio.Tests
                 Assert.False(app.Phone.Closed);
             }
         }
+
+        [Fact]
+        public void WithoutConnectionAnErrorSaysToCheckIt()
+        {
+            using (var app = new AppHarness())
+            {
+                app.Activate();
+                app.Start();
+                var screen = app.Do("network off", "type 1 Napacno12", "tap POTRDI");
+                Assert.Contains("** Napaka: Preverite internetno povezavo", screen);
+                Assert.DoesNotContain("Napačno geslo!", screen);
+            }
+        }
     }
 }
