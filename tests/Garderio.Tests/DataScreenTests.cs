@@ -80,11 +80,11 @@ namespace Garderio.Tests
 
                 Assert.Contains("E-pošta ni v pravilni obliki!", app.Do("type e-pošta ana.kovac@", "tap POTRDI"));
                 Assert.Empty(app.Server.Complaints);
-                Assert.Contains("Vodimo ga pod št.: " + number, app.Do("answer V redu", "type e-pošta ana@example.com", "tap POTRDI"));
+                Assert.Contains("Vodimo ga pod št.: " + number, app.Do("answer V redu", "type e-pošta ana@kovac.online", "tap POTRDI"));
                 Assert.Contains("Identifikacija je uspela", app.Do("answer Zapri"));
 
                 var filed = app.Server.Complaints.Single();
-                Assert.Equal(new[] { "01", "5101", "2", "Kredit je poplačan.", "ana@example.com", number },
+                Assert.Equal(new[] { "01", "5101", "2", "Kredit je poplačan.", "ana@kovac.online", number },
                     new[] { "CLANICA", "ID_POSEL", "TIP_NAPAKE", "OPIS", "EMAIL", "STEVILKA_ZAHTEVKA_PRIKAZ" }.Select(k => filed[k]));
                 Assert.Equal(number, app.Phone.Run(() => SvcLocator.MobileAPI.GetComplaintList(App.UserProfileData.Cookie,
                     DateTime.Today, DateTime.Today).Rows[0]["STEVILKA_ZAHTEVKA_PRIKAZ"]));

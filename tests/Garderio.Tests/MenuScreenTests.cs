@@ -1,4 +1,5 @@
 using System.IO;
+using System.Linq;
 using Xunit;
 
 namespace Garderio.Tests
@@ -36,6 +37,11 @@ namespace Garderio.Tests
                 var screen = app.Do("tap PRENESI NAVODILA");
                 Assert.Contains("file saved: " + file, screen);
                 Assert.Contains("opened " + file, screen);
+
+                var helper = new Mobile.Core.Files.FileHelper();
+                Assert.Equal(new[] { "image/png", "application/vnd.openxmlformats-officedocument.wordprocessingml.document",
+                    "application/vnd.openxmlformats-officedocument.spreadsheetml.sheet" },
+                    new[] { "a.png", "a.docx", "a.xlsx" }.Select(helper.GetMimeType));
             }
         }
 

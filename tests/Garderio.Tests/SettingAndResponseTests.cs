@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using Fenrobex.Garderio.MobileAPI.Utils;
 using Fenrobex.Garderio.MobileAPI.Utils.Const;
@@ -23,6 +24,9 @@ namespace Garderio.Tests
             var info = settings.GetDecrypted<MobileAPIInfo>("MobileAPISettings", "Geslo123!");
             Assert.Equal("PK", info.publicKey);
             Assert.Equal("SK", info.secretKey);
+
+            settings.SetEncrypted("Names", "Geslo123!", new Dictionary<string, string> { ["ime"] = "Ana" });
+            Assert.Equal("Ana", settings.GetDecrypted<Dictionary<string, string>>("Names", "Geslo123!")["ime"]);
 
             var error = Assert.Throws<Exception>(() => settings.GetDecrypted<MobileAPIInfo>("MobileAPISettings", "Drugo123!"));
             Assert.Equal("Napačno geslo!", error.Message);

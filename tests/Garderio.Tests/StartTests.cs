@@ -1,5 +1,6 @@
 using Fenrobex.Garderio.Enums;
 using Fenrobex.Garderio.Services;
+using System.Linq;
 using Xunit;
 
 namespace Garderio.Tests
@@ -14,6 +15,10 @@ namespace Garderio.Tests
                 var screen = app.Start();
                 Assert.Contains("Vaša mobilna aplikacija še ni aktivirana!", screen);
                 Assert.Contains("NADALJUJTE Z ZAJEMOM QR KODE", screen);
+
+                var launchers = typeof(Fenrobex.Garderio.App).Assembly.GetTypes()
+                    .Where(t => t.GetCustomAttributes(typeof(Android.App.ActivityAttribute), false).Any(a => ((Android.App.ActivityAttribute)a).MainLauncher));
+                Assert.Equal(new[] { "MainLauncher" }, launchers.Select(t => t.Name));
             }
         }
 
@@ -44,6 +49,12 @@ namespace Garderio.Tests
                 Assert.Contains("[x]", screen);
                 Assert.Contains("Select a monkey", screen);
                 Assert.Contains("FONT: RobotoBold", screen);
+
+                app.Phone.Run(() => Fenrobex.Garderio.App.MasterDetailPage.Detail.Navigation.PushAsync(
+                    new Fenrobex.Garderio.Views.BaseContentPage { BindingContext = "", Content = new Xamarin.Forms.Label { Text = "Brez modela" } }));
+                screen = app.Phone.Screen();
+                Assert.Contains("Brez modela", screen);
+                Assert.DoesNotContain("OnAppearing", screen);
             }
         }
     }

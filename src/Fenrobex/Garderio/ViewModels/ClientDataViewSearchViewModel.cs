@@ -96,7 +96,7 @@ namespace Fenrobex.Garderio.ViewModels
 
                 // The parameter is "toggle" to flip the filter; any other text shows it only when
                 // it is "true", so unknown values hide it.
-                switch (System.Convert.ToString(showOrHide))
+                switch (showOrHide?.ToString())
                 {
                     case null:
                         break;

@@ -85,12 +85,12 @@ namespace Fenrobex.Garderio.Views
             // reappears.
             if (!zXingScannerView.IsAnalyzing)
                 return;
+            // Turned off before the main thread is queued, so a second frame or tap is dropped.
+            zXingScannerView.IsAnalyzing = false;
 
-			// The scanner raises results off the UI thread, so the view property and the command
-			// run on the main thread.
+			// The scanner raises results off the UI thread, so the command runs on the main thread.
 			Device.BeginInvokeOnMainThread(() =>
 			{
-				zXingScannerView.IsAnalyzing = false;
                 (ViewModel as ActivationScanQRCodeViewModel)?.ScanCompletedCommand.Execute(result);
             });
 		}

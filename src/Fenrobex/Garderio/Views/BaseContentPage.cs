@@ -1,6 +1,7 @@
 using Fenrobex.Garderio.Extensions;
 using Fenrobex.Garderio.Services;
 using Fenrobex.Garderio.ViewModels;
+using System.Threading.Tasks;
 using Xamarin.Forms;
 
 namespace Fenrobex.Garderio.Views
@@ -33,7 +34,7 @@ namespace Fenrobex.Garderio.Views
             {
                 if (IsViewModelInitOnAppearingEnabled)
                 {
-                    await ViewModel?.Initialize(ParameterForViewModel);
+                    await (ViewModel?.Initialize(ParameterForViewModel) ?? Task.CompletedTask);
                 }
                 
                 // Called after initialization, so Appearing handlers see a view model that is

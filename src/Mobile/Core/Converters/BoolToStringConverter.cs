@@ -26,29 +26,30 @@ public class BoolToStringConverter : IValueConverter
 
 	public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
 	{
+		string sTrue = cTrue, sFalse = cFalse;
 		try
 		{
 			// A string parameter "yes,no" sets the true and false texts. A single value sets the
-			// true text and clears the false text. These fields persist for later calls.
+			// true text and clears the false text. They apply to this call only.
 			if (parameter is string)
 			{
 				string[] par = System.Convert.ToString(parameter).Split(',');
 				if (par.Length == 1)
 				{
-					cFalse = "";
-					cTrue = par[0];
+					sFalse = "";
+					sTrue = par[0];
 				}
 				else if (par.Length == 2)
 				{
 					try
 					{
-						cTrue = par[0];
-						cFalse = par[1];
+						sTrue = par[0];
+						sFalse = par[1];
 					}
 					catch { }
 				}
 			}
-			return System.Convert.ToBoolean(value) ? cTrue : cFalse;
+			return System.Convert.ToBoolean(value) ? sTrue : sFalse;
 		}
 		catch
 		{
@@ -61,7 +62,7 @@ public class BoolToStringConverter : IValueConverter
 		{
 			return (Color)parameter;
 		}
-		return cFalse;
+		return sFalse;
 	}
 
 	public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)

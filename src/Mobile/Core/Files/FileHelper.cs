@@ -82,7 +82,7 @@ public class FileHelper
             }
             catch (Exception ex)
             {
-
+                Toast.MakeText(Android.App.Application.Context, ex.Message, ToastLength.Long).Show();
             }
             finally
             {
@@ -152,7 +152,7 @@ public class FileHelper
         }
         catch (Exception ex)
         {
-
+            throw;
         }
     }
 
@@ -167,20 +167,26 @@ public class FileHelper
                 mimeType = "text/plain";
                 break;
             case ".doc":
-            case ".docx":
                 mimeType = "application/msword";
+                break;
+            case ".docx":
+                mimeType = "application/vnd.openxmlformats-officedocument.wordprocessingml.document";
                 break;
             case ".pdf":
                 mimeType = "application/pdf";
                 break;
             case ".xls":
-            case ".xlsx":
                 mimeType = "application/vnd.ms-excel";
                 break;
+            case ".xlsx":
+                mimeType = "application/vnd.openxmlformats-officedocument.spreadsheetml.sheet";
+                break;
             case ".jpg":
-            case ".png":
             case ".jpeg":
                 mimeType = "image/jpeg";
+                break;
+            case ".png":
+                mimeType = "image/png";
                 break;
             default:
                 mimeType = "*/*";

@@ -155,7 +155,12 @@ public class ActivityMonitor : IActivityMonitor, IDisposable
     {
         try
         {
-            _inactivityTimerCancellationTokenSource = tokenSource;
+            // A countdown started concurrently is cancelled here, so only one stays running.
+            lock (syncLock)
+            {
+                _inactivityTimerCancellationTokenSource?.Cancel();
+                _inactivityTimerCancellationTokenSource = tokenSource;
+            }
             await Task.Delay(_maxInactivityTimeSpan, tokenSource.Token);
             // Checked after the delay because Stop or Dispose may have run while waiting.
             if (!IsRunning)                             return;

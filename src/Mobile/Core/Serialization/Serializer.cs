@@ -18,7 +18,6 @@ public static class Serializer
             var sr = new MemoryStream();
             DataContractJsonSerializer dtJson = new(obj.GetType());
             dtJson.WriteObject(sr, obj);
-            XmlSerializer xmlSer = new(obj.GetType());
             sr.Position = 0;
             return new StreamReader(sr).ReadToEnd();
         }

@@ -47,10 +47,10 @@ namespace Fenrobex.Garderio.Models.CustomerData
         public string DateDescription
         {
             // Example: 01.03.2020 and 15.09.2021 give "začetek postopka: 01. 03. 2020 > konec
-            // postopka: 15. 09. 2021". The " > " appears only when both dates exist.
+            // postopka: 15. 09. 2021"; a missing date reads " /".
             get =>
                 $"začetek postopka: {(DateStart.HasValue ? DateStart.Value.ToString("dd. MM. yyyy") : " /")}" +
-                $"{(DateStart.HasValue && DateEnd.HasValue ? " > " : "")}" +
+                " > " +
                 $"konec postopka: {(DateEnd.HasValue ? DateEnd.Value.ToString("dd. MM. yyyy") : " /")}";
         }
     }
