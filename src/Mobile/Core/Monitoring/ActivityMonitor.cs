@@ -158,7 +158,7 @@ public class ActivityMonitor : IActivityMonitor, IDisposable
             // A countdown started concurrently is cancelled here, so only one stays running.
             lock (syncLock)
             {
-                _inactivityTimerCancellationTokenSource?.Cancel();
+                StopInactivityTimer();
                 _inactivityTimerCancellationTokenSource = tokenSource;
             }
             await Task.Delay(_maxInactivityTimeSpan, tokenSource.Token);
