@@ -80,11 +80,11 @@ namespace Fenrobex.Garderio.Droid
         protected override void OnActivityResult(int requestCode, [GeneratedEnum] Result resultCode,
             Intent data)
         {
-            // 1337 must match the request code used in the SaveFileBegin handler; cancelled
+            // CREATE_FILE must match the request code used in the SaveFileBegin handler; cancelled
             // results send nothing, so SaveFileComplete never arrives.
-            if (requestCode == 1337 && resultCode == Result.Ok)
+            if (requestCode == Consts.CREATE_FILE && resultCode == Result.Ok)
             {
-                MessagingCenter.Send(this, "SaveFileComplete", data);
+                MessagingCenter.Send(this, Consts.SaveFileComplete, data);
             }
         }
 
@@ -118,12 +118,12 @@ namespace Fenrobex.Garderio.Droid
                 MessagingCenter.Subscribe<FileHelper, Intent>
                 (
                     this,
-                    "SaveFileBegin",
+                    Consts.SaveFileBegin,
                     (FileHelper sender, Intent intent) =>
                     {
                         try
                         {
-                            StartActivityForResult(intent, 1337);
+                            StartActivityForResult(intent, Consts.CREATE_FILE);
                         }
                         catch (Exception)
                         {
@@ -140,7 +140,7 @@ namespace Fenrobex.Garderio.Droid
             base.OnStop();
             if (Build.VERSION.SdkInt >= BuildVersionCodes.R)
             {
-                MessagingCenter.Unsubscribe<FileHelper, Intent>(this, "SaveFileBegin");
+                MessagingCenter.Unsubscribe<FileHelper, Intent>(this, Consts.SaveFileBegin);
             }
         }
     }
