@@ -117,8 +117,8 @@ namespace Fenrobex.Garderio.Droid.Implementations
         {
             // The bytes go out unencrypted, with an empty public key. The reply must then be read
             // with ParsePlainResponse, not ParseResponse.
-            var baRequestEnc = Crypto.String2ByteArray(sRequestXML);
-            return _ws!.SendRequest(string.Empty, baRequestEnc);
+            var baRequest = Crypto.String2ByteArray(sRequestXML);
+            return _ws!.SendRequest(string.Empty, baRequest);
         }
         /// <summary>
         /// Parse plaint odgovora
@@ -162,7 +162,7 @@ namespace Fenrobex.Garderio.Droid.Implementations
 
             // A non-zero errorID throws before anything is decrypted, so resultValue is only read
             // on success. Every request below follows this pattern.
-            if (rResult.errorID != 0)
+            if (rResult.errorID != MobileErrorCode.OK)
                 throw new ExceptionMessage(rResult.errorID, rResult.errorDescription, true);
 
             return this.ParseResponse(rResult.resultValue).GetValue("VERSION");
@@ -192,7 +192,7 @@ namespace Fenrobex.Garderio.Droid.Implementations
 
                 // The error check comes before the plain body is read, the same as for encrypted
                 // requests.
-                if (apiResult.errorID != 0)
+                if (apiResult.errorID != MobileErrorCode.OK)
                     throw new ExceptionMessage(apiResult.errorID, apiResult.errorDescription!, true);
 
                 var parsedResponse = ParsePlainResponse(apiResult.resultValue);
@@ -221,7 +221,7 @@ namespace Fenrobex.Garderio.Droid.Implementations
                 new[] { "LANG", "MOBILE_DEVICE", "COOKIE", "DATE_FROM", "DATE_TO" },
                 new object[] { _apiInfo!.language!, _apiInfo.mobileDevice!, sCOOKIE, dtDATE_FROM, dtDATE_TO }));
 
-            if (rResult.errorID != 0)
+            if (rResult.errorID != MobileErrorCode.OK)
                 throw new ExceptionMessage(rResult.errorID, rResult.errorDescription!, true);
 
             // The payment list is deserialized into a DataTable here, while GetViewList returns
@@ -243,7 +243,7 @@ namespace Fenrobex.Garderio.Droid.Implementations
                 new[] { "LANG", "MOBILE_DEVICE", "COOKIE", "DATE_FROM", "DATE_TO" },
                 new object[] { _apiInfo!.language!, _apiInfo.mobileDevice!, sCOOKIE, dtDATE_FROM, dtDATE_TO }));
 
-            if (rResult.errorID != 0)
+            if (rResult.errorID != MobileErrorCode.OK)
                 throw new ExceptionMessage(rResult.errorID, rResult.errorDescription!, true);
 
             return this.ParseResponse(rResult.resultValue).GetValue("VIEW_LIST_XML");
@@ -260,7 +260,7 @@ namespace Fenrobex.Garderio.Droid.Implementations
                 new[] { "LANG", "MOBILE_DEVICE", "ACTIVATION_CODE" },
                 new object[] { _apiInfo!.language!, _apiInfo.mobileDevice!, sACTIVATION_CODE }));
 
-            if (rResult.errorID != 0)
+            if (rResult.errorID != MobileErrorCode.OK)
                 throw new ExceptionMessage(rResult.errorID, rResult.errorDescription!, true);
 
             // Only an exact, case-sensitive "OK" counts as success. Any other status returns false
@@ -282,7 +282,7 @@ namespace Fenrobex.Garderio.Droid.Implementations
                 new[] { "LANG", "MOBILE_DEVICE", "PIN_OLD", "PIN_NEW" },
                 new object[] { _apiInfo!.language!, _apiInfo.mobileDevice!, sPIN_OLD, sPIN_NEW }));
 
-            if (rResult.errorID != 0)
+            if (rResult.errorID != MobileErrorCode.OK)
                 throw new ExceptionMessage(rResult.errorID, rResult.errorDescription!, true);
 
             return this.ParseResponse(rResult.resultValue).GetValue("STATUS").Equals("OK");
@@ -298,7 +298,7 @@ namespace Fenrobex.Garderio.Droid.Implementations
                 new[] { "LANG", "MOBILE_DEVICE", "PIN" },
                 new object[] { _apiInfo!.language!, _apiInfo.mobileDevice!, sPIN }));
 
-            if (rResult.errorID != 0)
+            if (rResult.errorID != MobileErrorCode.OK)
                 throw new ExceptionMessage(rResult.errorID, rResult.errorDescription!, true);
 
             return this.ParseResponse(rResult.resultValue);
@@ -315,7 +315,7 @@ namespace Fenrobex.Garderio.Droid.Implementations
                 new[] { "LANG", "MOBILE_DEVICE", "COOKIE" },
                 new object[] { _apiInfo!.language!, _apiInfo.mobileDevice!, sCOOKIE }));
 
-            if (rResult.errorID != 0)
+            if (rResult.errorID != MobileErrorCode.OK)
                 throw new ExceptionMessage(rResult.errorID, rResult.errorDescription!, true);
 
             return this.ParseResponse(rResult.resultValue).GetValue("STATUS").Equals("OK");
@@ -335,7 +335,7 @@ namespace Fenrobex.Garderio.Droid.Implementations
                 new[] { "LANG", "MOBILE_DEVICE", "COOKIE", "DATE_FROM", "DATE_TO" },
                 new object[] { _apiInfo!.language!, _apiInfo.mobileDevice!, sCOOKIE, dtDATE_FROM, dtDATE_TO }));
 
-            if (rResult.errorID != 0)
+            if (rResult.errorID != MobileErrorCode.OK)
                 throw new ExceptionMessage(rResult.errorID, rResult.errorDescription!, true);
 
             return DataTableSerializer.DeSerializeXMLToDataTable(this.ParseResponse(rResult.resultValue).GetValue("COMPLAINT_LIST"));
@@ -355,7 +355,7 @@ namespace Fenrobex.Garderio.Droid.Implementations
                 new[] { "LANG", "MOBILE_DEVICE", "COOKIE", "ID_KOM_REKLAMACIJA" },
                 new object[] { _apiInfo!.language!, _apiInfo.mobileDevice!, sCOOKIE, nID_COMPLAINT }));
 
-            if (rResult.errorID != 0)
+            if (rResult.errorID != MobileErrorCode.OK)
                 throw new ExceptionMessage(rResult.errorID, rResult.errorDescription!, true);
 
             // Convert.FromBase64String throws FormatException if the PDF field is not valid
@@ -374,7 +374,7 @@ namespace Fenrobex.Garderio.Droid.Implementations
                 new[] { "LANG", "MOBILE_DEVICE" }, new object[] 
                     { _apiInfo!.language!, _apiInfo.mobileDevice! }));
 
-            if (rResult.errorID != 0)
+            if (rResult.errorID != MobileErrorCode.OK)
                 throw new ExceptionMessage(rResult.errorID, rResult.errorDescription!, true);
 
             return this.ParseResponse(rResult.resultValue).GetValue("LEGAL_NOTICE_TEXT");
@@ -391,7 +391,7 @@ namespace Fenrobex.Garderio.Droid.Implementations
                 new[] { "LANG", "MOBILE_DEVICE", "COOKIE" },
                 new object[] { _apiInfo!.language!, _apiInfo.mobileDevice!, sCOOKIE }));
 
-            if (rResult.errorID != 0)
+            if (rResult.errorID != MobileErrorCode.OK)
                 throw new ExceptionMessage(rResult.errorID, rResult.errorDescription!, true);
 
             return this.ParseResponse(rResult.resultValue).GetValue("STATUS").Equals("OK");
@@ -408,7 +408,7 @@ namespace Fenrobex.Garderio.Droid.Implementations
                 new[] { "LANG", "MOBILE_DEVICE", "COOKIE" },
                 new object[] { _apiInfo!.language!, _apiInfo.mobileDevice!, sCOOKIE }));
 
-            if (rResult.errorID != 0)
+            if (rResult.errorID != MobileErrorCode.OK)
                 throw new ExceptionMessage(rResult.errorID, rResult.errorDescription!, true);
 
             return new Complaint {
@@ -447,7 +447,7 @@ namespace Fenrobex.Garderio.Droid.Implementations
                 complaint.telefon,complaint.email,complaint.obvestilo_posta_dn,complaint.obvestilo_email_dn
                 }));
 
-            if (rResult.errorID != 0)
+            if (rResult.errorID != MobileErrorCode.OK)
                 throw new ExceptionMessage(rResult.errorID, rResult.errorDescription!, true);
 
             return this.ParseResponse(rResult.resultValue).GetValue("STATUS").Equals("OK");
@@ -464,7 +464,7 @@ namespace Fenrobex.Garderio.Droid.Implementations
                 new[] { "LANG", "MOBILE_DEVICE", "COOKIE" },
                 new object[] { _apiInfo!.language!, _apiInfo.mobileDevice!, sCOOKIE }));
 
-            if (rResult.errorID != 0)
+            if (rResult.errorID != MobileErrorCode.OK)
                 throw new ExceptionMessage(rResult.errorID, rResult.errorDescription!, true);
 
             return this.ParseResponse(rResult.resultValue).GetValue("STATUS").Equals("OK");
@@ -481,7 +481,7 @@ namespace Fenrobex.Garderio.Droid.Implementations
                 new[] { "LANG", "MOBILE_DEVICE", "COOKIE" },
                 new object[] { _apiInfo!.language!, _apiInfo.mobileDevice!, sCOOKIE }));
 
-            if (rResult.errorID != 0)
+            if (rResult.errorID != MobileErrorCode.OK)
                 throw new ExceptionMessage(rResult.errorID, rResult.errorDescription!, true);
 
             return this.ParseResponse(rResult.resultValue).GetValue("CUSTOMER_DATA_XML");
@@ -498,7 +498,7 @@ namespace Fenrobex.Garderio.Droid.Implementations
                 new[] { "LANG", "MOBILE_DEVICE", "COOKIE" },
                 new object[] { _apiInfo!.language!, _apiInfo.mobileDevice!, sCOOKIE }));
 
-            if (rResult.errorID != 0)
+            if (rResult.errorID != MobileErrorCode.OK)
                 throw new ExceptionMessage(rResult.errorID, rResult.errorDescription!, true);
 
             return this.ParseResponse(rResult.resultValue).GetValue("BANK_LIST_XML");
@@ -516,7 +516,7 @@ namespace Fenrobex.Garderio.Droid.Implementations
                 new[] { "LANG", "MOBILE_DEVICE", "COOKIE", "BANK_CODE" },
                 new object[] { _apiInfo!.language!, _apiInfo.mobileDevice!, sCOOKIE, sBANK_CODE }));
 
-            if (rResult.errorID != 0)
+            if (rResult.errorID != MobileErrorCode.OK)
                 throw new ExceptionMessage(rResult.errorID, rResult.errorDescription!, true);
 
             return this.ParseResponse(rResult.resultValue).GetValue("PRODUCT_LIST_XML");
@@ -533,7 +533,7 @@ namespace Fenrobex.Garderio.Droid.Implementations
                 new[] { "LANG", "MOBILE_DEVICE", "COOKIE" },
                 new object[] { _apiInfo!.language!, _apiInfo.mobileDevice!, sCOOKIE }));
 
-            if (rResult.errorID != 0)
+            if (rResult.errorID != MobileErrorCode.OK)
                 throw new ExceptionMessage(rResult.errorID, rResult.errorDescription!, true);
 
             return this.ParseResponse(rResult.resultValue).GetValue("REQUEST_LIST_XML");
@@ -551,7 +551,7 @@ namespace Fenrobex.Garderio.Droid.Implementations
                 new[] { "LANG", "MOBILE_DEVICE", "COOKIE" },
                 new object[] { _apiInfo!.language!, _apiInfo.mobileDevice!, sCOOKIE }));
 
-            if (rResult.errorID != 0)
+            if (rResult.errorID != MobileErrorCode.OK)
                 throw new ExceptionMessage(rResult.errorID, rResult.errorDescription!, true);
 
             // ToLower lets "True" and "TRUE" count. Any other text, including "1", gives false.
@@ -571,7 +571,7 @@ namespace Fenrobex.Garderio.Droid.Implementations
                 new[] { "LANG", "MOBILE_DEVICE", "COOKIE", "ID_GARDERIO_DATA_PDF" },
                 new object[] { _apiInfo!.language!, _apiInfo.mobileDevice!, sCOOKIE, nID_GARDERIO_DATA_PDF }));
 
-            if (rResult.errorID != 0)
+            if (rResult.errorID != MobileErrorCode.OK)
                 throw new ExceptionMessage(rResult.errorID, rResult.errorDescription!, true);
 
             // This PDF comes in the FILE_DATA_B64 field, not the PDF field used by
@@ -592,7 +592,7 @@ namespace Fenrobex.Garderio.Droid.Implementations
                 new[] { "LANG", "MOBILE_DEVICE", "COOKIE", "FILE_NAME" },
                 new object[] { _apiInfo!.language!, _apiInfo.mobileDevice!, sCOOKIE, fileName.ToString() }));
 
-            if (rResult.errorID != 0)
+            if (rResult.errorID != MobileErrorCode.OK)
                 throw new ExceptionMessage(rResult.errorID, rResult.errorDescription!, true);
 
             // Only file_data is decoded from base64. file_type and file_name are passed through as

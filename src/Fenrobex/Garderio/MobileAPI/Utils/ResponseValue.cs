@@ -1,5 +1,6 @@
 using System;
 using System.Xml;
+using Fenrobex.Garderio.MobileAPI.Utils.Const;
 
 namespace Fenrobex.Garderio.MobileAPI.Utils
 {
@@ -71,34 +72,34 @@ namespace Fenrobex.Garderio.MobileAPI.Utils
         public ErrorMessage GetErrorMessage()
         {
             ErrorMessage errMessage = new ErrorMessage();
-            // -1 (MobileErrorCode.Unknown) stays when there is no Error element or it has no
+            // MobileErrorCode.Unknown stays when there is no Error element or it has no
             // ErrorNumber child.
-            errMessage.ErrorNumber = -1;
+            errMessage.ErrorNumber = MobileErrorCode.Unknown;
 
             // tukaj dobimo celotni Error
             XmlNode errNode = m_pDoc.SelectSingleNode("/Response/Error");
 
             if (errNode != null)
             {
-                XmlNode errorNumber = errNode.SelectSingleNode("ErrorNumber");
-                XmlNode UserMessage = errNode.SelectSingleNode("UserMessage");
-                XmlNode SystemMessage = errNode.SelectSingleNode("SystemMessage");
+                XmlNode errorNumberNode = errNode.SelectSingleNode("ErrorNumber");
+                XmlNode userMessageNode = errNode.SelectSingleNode("UserMessage");
+                XmlNode systemMessageNode = errNode.SelectSingleNode("SystemMessage");
                 XmlNode guidNode = errNode.SelectSingleNode("GUID");
 
-                if (errorNumber != null)
+                if (errorNumberNode != null)
                 {
                     // Throws FormatException when the ErrorNumber text is empty or not an integer.
-                    errMessage.ErrorNumber = Convert.ToInt32(errorNumber.InnerText);
+                    errMessage.ErrorNumber = Convert.ToInt32(errorNumberNode.InnerText);
                 }
 
-                if (UserMessage != null)
+                if (userMessageNode != null)
                 {
-                    errMessage.UserMessage = UserMessage.InnerText;
+                    errMessage.UserMessage = userMessageNode.InnerText;
                 }
 
-                if (SystemMessage != null)
+                if (systemMessageNode != null)
                 {
-                    errMessage.SystemMessage = SystemMessage.InnerText;
+                    errMessage.SystemMessage = systemMessageNode.InnerText;
                 }
 
                 if (guidNode != null)
