@@ -446,7 +446,7 @@ namespace Garderio.Server
                         ?? throw Error(MobileErrorCode.NotFound, "Datoteka ne obstaja.");
                     return new object[] { "FILE_TYPE", (string)file.Attribute("type"), "FILE_NAME", (string)file.Attribute("fileName"), "FILE_DATA_B64", file.Value.Trim() };
                 default:
-                    throw Error(MobileErrorCode.InvlidRequestType, "Neznana vrsta zahteve.");
+                    throw Error(MobileErrorCode.InvalidRequestType, "Neznana vrsta zahteve.");
             }
         }
 

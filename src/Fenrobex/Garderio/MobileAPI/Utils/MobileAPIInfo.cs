@@ -33,7 +33,7 @@ namespace Fenrobex.Garderio.MobileAPI.Utils
             return Create(Encoding.UTF8.GetString(data), mobileDevice);
         }
 
-        public static MobileAPIInfo Create(string fromString, string mobileDevice = null, string atttrSeparator = ";", string keyValueSeparator = "=")
+        public static MobileAPIInfo Create(string fromString, string mobileDevice = null, string attrSeparator = ";", string keyValueSeparator = "=")
         {
             // language always starts as "SI" and is never read from the input string.
             MobileAPIInfo info = new MobileAPIInfo()
@@ -44,7 +44,7 @@ namespace Fenrobex.Garderio.MobileAPI.Utils
 
             // Example: "u=srv;p=abc;s=xyz" sets url to srv, publicKey to abc and secretKey to xyz.
             // Empty entries are dropped, and only the first letter of an entry picks the field.
-            var arrAttr = fromString.Split(atttrSeparator.ToCharArray(), StringSplitOptions.RemoveEmptyEntries);
+            var arrAttr = fromString.Split(attrSeparator.ToCharArray(), StringSplitOptions.RemoveEmptyEntries);
             foreach(var attr in arrAttr)
             {
                 // The value is everything after the first separator. With a one-character

@@ -13,7 +13,7 @@ namespace Fenrobex.Garderio.MobileAPI.Utils.Const
 		public const int Unknown = -1;                  // netko je nekaj slabo programiral - not our fault
 		public const int OK = 0;                        // ni napake
 
-		public const int InvlidRequestType = 1;         // napačen HTTP request type GET/POST
+		public const int InvalidRequestType = 1;         // napačen HTTP request type GET/POST
 		public const int PublicKeyInvalid = 2;          // javni ključ je vsebinsko invalidan
 		public const int PublicKeyDoesNotExists = 3;    // javni ključ v bazi NE obstaja
         public const int SessionExpired = 4;            // seja potekla

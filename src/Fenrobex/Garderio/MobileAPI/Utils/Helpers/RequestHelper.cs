@@ -14,16 +14,16 @@ namespace Fenrobex.Garderio.MobileAPI.Utils.Helpers
         public static string MakeRequest(string sRequestType, string sParameters)
         {
             XmlDocument xmlDoc = new XmlDocument();
-            XmlElement _root = xmlDoc.CreateElement("Request");
-            xmlDoc.AppendChild(_root);
+            XmlElement root = xmlDoc.CreateElement("Request");
+            xmlDoc.AppendChild(root);
 
             XmlElement requestType = xmlDoc.CreateElement("RequestType");
             requestType.InnerText = sRequestType;
-            _root.AppendChild(requestType);
+            root.AppendChild(requestType);
 
             XmlElement inputParameters = xmlDoc.CreateElement("InputParameters");
             inputParameters.InnerXml = sParameters ?? "";
-            _root.AppendChild(inputParameters);
+            root.AppendChild(inputParameters);
 
             return xmlDoc.OuterXml;
         }
@@ -39,17 +39,17 @@ namespace Fenrobex.Garderio.MobileAPI.Utils.Helpers
             }
 
             XmlDocument xmlDoc = new XmlDocument();
-            XmlElement _root = xmlDoc.CreateElement("InputParameters");
-            xmlDoc.AppendChild(_root);
+            XmlElement root = xmlDoc.CreateElement("InputParameters");
+            xmlDoc.AppendChild(root);
 
             for (int i = 0; i < saParameterNames.Length; i++)
             {
                 XmlElement parameter = xmlDoc.CreateElement(saParameterNames[i]);
                 parameter.InnerText = ToText(args[i]);
-                _root.AppendChild(parameter);
+                root.AppendChild(parameter);
             }
 
-            return MakeRequest(sRequestType, _root.InnerXml);
+            return MakeRequest(sRequestType, root.InnerXml);
         }
 
         /// <summary>

@@ -15,8 +15,8 @@ namespace Fenrobex.Garderio.MobileAPI.Utils.Helpers
         public static string MakeResponse(string[] saParameterNames, params object[] args)
         {
             XmlDocument xmlDoc = new XmlDocument();
-            XmlElement _root = xmlDoc.CreateElement("OutputParameters");
-            xmlDoc.AppendChild(_root);
+            XmlElement root = xmlDoc.CreateElement("OutputParameters");
+            xmlDoc.AppendChild(root);
 
             // Names and values pair by index, so both arrays must be the same length; a mismatch
             // throws before any parameter element is added.
@@ -29,9 +29,9 @@ namespace Fenrobex.Garderio.MobileAPI.Utils.Helpers
             {
                 // Each name becomes an element name, so it must be a valid XML name. A null value
                 // fails on ToString.
-                XmlElement parameterName = xmlDoc.CreateElement(saParameterNames[i]);
-                parameterName.InnerText = args[i].ToString();
-                _root.AppendChild(parameterName);
+                XmlElement parameter = xmlDoc.CreateElement(saParameterNames[i]);
+                parameter.InnerText = args[i].ToString();
+                root.AppendChild(parameter);
             }
 
             return xmlDoc.OuterXml;
