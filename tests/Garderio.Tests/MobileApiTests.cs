@@ -40,7 +40,7 @@ namespace Garderio.Tests
         {
             api.CheckActivationCode(server.Devices[0].ActivationCode);
             api.SetPIN("", Pin);
-            return MobileAPIMapper.ToClass(api.SessionLogin_GetCookie(Pin)).COOKIE;
+            return MobileAPIMapper.ToLoginResponse(api.SessionLogin_GetCookie(Pin)).COOKIE;
         }
 
         private static int ErrorOf(Action call) => Assert.Throws<ExceptionMessage>(call).GetErrorNumber();
@@ -56,11 +56,11 @@ namespace Garderio.Tests
 
             Assert.True(api.CheckActivationCode(server.Devices[0].ActivationCode));
             Assert.True(api.SetPIN("", Pin));
-            var login = MobileAPIMapper.ToClass(api.SessionLogin_GetCookie(Pin));
+            var login = MobileAPIMapper.ToLoginResponse(api.SessionLogin_GetCookie(Pin));
             Assert.Equal(("OK", "Ana Kovač", "41739265", "spletni portal", "28.11.2026 18:42:10"),
                 (login.STATUS, login.NAZIV, login.DAVCNA_STEVILKA, login.ZADNJI_DOSTOP_VRSTA, login.ZADNJI_DOSTOP_DATUM));
             Assert.NotEmpty(login.COOKIE);
-            Assert.Equal("mobilna aplikacija", MobileAPIMapper.ToClass(api.SessionLogin_GetCookie(Pin)).ZADNJI_DOSTOP_VRSTA);
+            Assert.Equal("mobilna aplikacija", MobileAPIMapper.ToLoginResponse(api.SessionLogin_GetCookie(Pin)).ZADNJI_DOSTOP_VRSTA);
 
             Assert.True(api.SessionLogOut(login.COOKIE));
             Assert.Equal(MobileErrorCode.SessionCookieExpired, ErrorOf(() => api.GetBankList(login.COOKIE)));
@@ -153,7 +153,7 @@ namespace Garderio.Tests
             Assert.True(api.UnregisterDevice(cookie));
             Assert.False(server.Devices[0].Registered);
             Assert.Equal(MobileErrorCode.PublicKeyDoesNotExists, ErrorOf(() => api.GetLegalNoticeText()));
-            Assert.Equal(MobileErrorCode.PublicKeyDoesNotExists, ErrorOf(() => MobileAPIMapper.ToClass(api.SessionLogin_GetCookie(Pin))));
+            Assert.Equal(MobileErrorCode.PublicKeyDoesNotExists, ErrorOf(() => MobileAPIMapper.ToLoginResponse(api.SessionLogin_GetCookie(Pin))));
         });
 
         [Fact]

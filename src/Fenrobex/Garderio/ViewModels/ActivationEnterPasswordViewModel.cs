@@ -130,7 +130,7 @@ namespace Fenrobex.Garderio.ViewModels
                 // The time limit is for entering the password only; it is over once logged in.
                 SvcLocator.ActivityMonitor.Stop();
 
-                LoginResponse loginResponse = MobileAPIMapper.ToClass(resp);
+                LoginResponse loginResponse = MobileAPIMapper.ToLoginResponse(resp);
 
                 App.UserProfileData.SetLoginData(loginResponse);
 

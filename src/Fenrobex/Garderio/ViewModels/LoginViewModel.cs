@@ -55,7 +55,7 @@ namespace Fenrobex.Garderio.ViewModels
 
                 PIN = "";
 
-                var loginResponse = MobileAPIMapper.ToClass(resp);
+                var loginResponse = MobileAPIMapper.ToLoginResponse(resp);
                 App.UserProfileData.SetLoginData(loginResponse);
 
                 Analytics.TrackEvent("User.Login.OK");

@@ -15,7 +15,7 @@ namespace Fenrobex.Garderio.Data.MobileAPI
         /// <summary>
         /// No try/catch, unlike the other mappers, so deserialization errors reach the caller.
         /// </summary>
-        public static LoginResponse ToClass(ResponseValue response)
+        public static LoginResponse ToLoginResponse(ResponseValue response)
         {
             return Serializer.DeserializeXML<LoginResponse>(response.GetResponseData(""));
         }
@@ -165,20 +165,20 @@ namespace Fenrobex.Garderio.Data.MobileAPI
         /// </summary>
         public static ComplaintDataNew ToComplaintMembersAndProductsData(string xmlData)
         {
-            ComplaintDataNew clientData = null;
+            ComplaintDataNew complaintData = null;
 
             try
             {
-                clientData = Serializer.DeserializeXML<ComplaintDataNew>(xmlData);
+                complaintData = Serializer.DeserializeXML<ComplaintDataNew>(xmlData);
 
-                return clientData;
+                return complaintData;
             }
             catch (System.Exception e)
             {
                 ExceptionService.HandleException(e, true, true);
             }
 
-            return clientData;
+            return complaintData;
         }
     }
 }
