@@ -144,11 +144,11 @@ namespace Fenrobex.Garderio
                 {
                     // Both objects are guarded only by the IActivityMonitor check. If that
                     // interface is already registered, no EndlessLoop is registered here either.
-                    var _loop = new EndlessLoop(500);
-                    SimpleIoc.Default.Register<EndlessLoop>(() => _loop);
+                    var endlessLoop = new EndlessLoop(500);
+                    SimpleIoc.Default.Register<EndlessLoop>(() => endlessLoop);
 
-                    var _activityMonitor = new ActivityMonitor(1000);
-                    SimpleIoc.Default.Register<IActivityMonitor>(() => _activityMonitor);
+                    var activityMonitor = new ActivityMonitor(1000);
+                    SimpleIoc.Default.Register<IActivityMonitor>(() => activityMonitor);
                 }
 
                 // Uvoz osnovnega CSS stila

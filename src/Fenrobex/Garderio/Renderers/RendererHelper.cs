@@ -66,12 +66,12 @@ namespace Fenrobex.Garderio.Renderers
         {
             // "default" means keep the platform font, so the caller gets null and changes nothing.
             if (fFamily == "default") return null; // Xamarin.Forms use default font 
-            var defaultSettingsName = resourceService.GetDefaultFontFamilyName();
-            if (defaultSettingsName is null) return null;
+            var defaultFontFamilyName = resourceService.GetDefaultFontFamilyName();
+            if (defaultFontFamilyName is null) return null;
             // With a null context no new typeface is created and the last cached one is returned,
             // which is null before the first successful load.
             if (context != null)
-                _defaultTypeface = Typeface.CreateFromAsset(context.Assets, fFamily ?? defaultSettingsName);
+                _defaultTypeface = Typeface.CreateFromAsset(context.Assets, fFamily ?? defaultFontFamilyName);
             return _defaultTypeface;
         }
 

@@ -36,7 +36,7 @@ namespace Fenrobex.Garderio.Models.CustomerData
         public string Surname { get; set; }
 
         [XmlElement(ElementName = "PREJSNJI_PRIIMEK")]
-        public string LastSurname { get; set; }
+        public string PreviousSurname { get; set; }
 
         [XmlElement(ElementName = "NASLAVLJANJE")]
         public string Addressing { get; set; }
@@ -70,7 +70,7 @@ namespace Fenrobex.Garderio.Models.CustomerData
         public string MemberCode { get; set; }
 
         [XmlElement(ElementName = "CLANICA_OPIS")]
-        public string MemeberDescription { get; set; }
+        public string MemberDescription { get; set; }
 
         [XmlElement(ElementName = "DRZAVA")]
         public string Country { get; set; }

@@ -32,7 +32,7 @@ namespace Fenrobex.Garderio.Models.CustomerData
         [XmlElementAttribute(ElementName = "VALUTA")]
         public string Currency { get; set; }
         [XmlElementAttribute(ElementName = "VALUTA_OZN")]
-        public string CurrencyOZN { get; set; }
+        public string CurrencyTag { get; set; }
         [XmlElementAttribute(ElementName = "ZNESEK")]
         public string Amount { get; set; }
         [XmlElementAttribute(ElementName = "OBROK")]
