@@ -60,7 +60,7 @@ public class BoolToStringConverter : IValueConverter
 		// the false text.
 		if (parameter is Color)
 		{
-			return (Color)parameter;
+			return parameter;
 		}
 		return sFalse;
 	}

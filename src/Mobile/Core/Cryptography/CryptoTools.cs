@@ -1,5 +1,4 @@
 using System;
-using static Xamarin.Forms.Internals.Profile;
 using Fenrobex.Garderio.MobileAPI.Utils.Helpers;
 
 namespace Mobile.Core.Cryptography;
@@ -24,8 +23,7 @@ internal static class CryptoTools
         var encryptedContent = Convert.FromBase64String(base64EncodedContent);
         // Invalid Base64 makes Convert.FromBase64String throw FormatException before decryption.
         var decrypted = Fenrobex.Garderio.MobileAPI.Utils.Helpers.Crypto.RijndaelDecrypt(encryptedContent, pass, salt);
-        var decryptedText = Fenrobex.Garderio.MobileAPI.Utils.Helpers.Crypto.ByteArray2String(decrypted);
-        return decryptedText;
+        return Fenrobex.Garderio.MobileAPI.Utils.Helpers.Crypto.ByteArray2String(decrypted);
     }
 
 }

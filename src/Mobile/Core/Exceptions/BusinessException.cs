@@ -62,10 +62,10 @@ public class ExceptionHelperBase : Mobile.Interfaces.Exceptions.IExceptionHelper
 
         bool deactivate = false;
         bool logout = false;
-        int code = -1;
+        int code = Fenrobex.Garderio.MobileAPI.Utils.Const.MobileErrorCode.Unknown;
 
         // Codes are read only when a logout or deactivation callback exists. Otherwise code stays
-        // -1 and both flags stay false.
+        // Unknown and both flags stay false.
         if (_onLogoutRequired != null || _onDeactivationRequired != null)
         {
             if (ex is Fenrobex.Garderio.MobileAPI.Utils.ExceptionMessage e)

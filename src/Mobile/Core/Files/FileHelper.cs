@@ -14,7 +14,6 @@ using Android.Content.PM;
 using Android.Net;
 using Fenrobex.Garderio.Droid;
 using Android.Runtime;
-using h = System.Linq.Enumerable;
 using Android.Provider;
 using Android.Database;
 
@@ -28,8 +27,6 @@ public class FileHelper
     /// </summary>
     public string SaveToStorage(string fileName, byte[] bytes, bool setReadable = true)
     {
-        var state = Android.OS.Environment.ExternalStorageState;
-
         var storageDirPub = Android.OS.Environment.GetExternalStoragePublicDirectory(Android.OS.Environment.DirectoryDownloads).AbsolutePath;
 
         var filePath = storageDirPub + "/" + fileName;
@@ -52,32 +49,30 @@ public class FileHelper
     /// </summary>
     public void SaveToScopedStorageAndOpen(string fileName, byte[] bytes)
     {
-        String downloadsDirectoryPath = "";
-        var state = Android.OS.Environment.ExternalStorageState;
-
+        String filePath = "";
         var storageDirPub = Android.OS.Environment.GetExternalStoragePublicDirectory(Android.OS.Environment.DirectoryDownloads).AbsolutePath;
-        downloadsDirectoryPath = storageDirPub + "/" + fileName;
+        filePath = storageDirPub + "/" + fileName;
 
         Intent intent = new Intent(Intent.ActionCreateDocument);
         intent.AddCategory(Intent.CategoryOpenable);
-        intent.SetType(GetMimeType(downloadsDirectoryPath));
+        intent.SetType(GetMimeType(filePath));
         intent.PutExtra(Intent.ExtraTitle, fileName);
-        intent.PutExtra("android.provider.extra.INITIAL_URI", downloadsDirectoryPath);
+        intent.PutExtra("android.provider.extra.INITIAL_URI", filePath);
 
         // The handler unsubscribes in finally, so it serves exactly one result. A null intent or
         // missing Data (cancelled) writes nothing.
-        Xamarin.Forms.MessagingCenter.Subscribe<MainActivity, Intent>(this, "SaveFileComplete", (sender, intent) =>
+        Xamarin.Forms.MessagingCenter.Subscribe<MainActivity, Intent>(this, Fenrobex.Garderio.Consts.SaveFileComplete, (sender, resultIntent) =>
         {
             try
             {
-                if (intent != null && intent.Data != null)
+                if (resultIntent != null && resultIntent.Data != null)
                 {
-                    var ostream = Android.App.Application.Context.ContentResolver.OpenOutputStream(intent.Data); 
+                    var ostream = Android.App.Application.Context.ContentResolver.OpenOutputStream(resultIntent.Data); 
                     ostream.Write(bytes);
                     ostream.Flush();
                     ostream.Close();
 
-                    OpenFile(intent.Data);
+                    OpenFile(resultIntent.Data);
                 }
             }
             catch (Exception ex)
@@ -86,11 +81,11 @@ public class FileHelper
             }
             finally
             {
-                Xamarin.Forms.MessagingCenter.Unsubscribe<MainActivity, Intent>(this, "SaveFileComplete");
+                Xamarin.Forms.MessagingCenter.Unsubscribe<MainActivity, Intent>(this, Fenrobex.Garderio.Consts.SaveFileComplete);
             }
         });
 
-        Xamarin.Forms.MessagingCenter.Send(this, "SaveFileBegin", intent);
+        Xamarin.Forms.MessagingCenter.Send(this, Fenrobex.Garderio.Consts.SaveFileBegin, intent);
     }
 
     /// <summary>
@@ -127,10 +122,10 @@ public class FileHelper
 
         // The authority must match a FileProvider declared as "<package>.fileprovider" whose paths
         // cover this file, or GetUriForFile throws.
-        var path = AndroidX.Core.Content.FileProvider.GetUriForFile(Android.App.Application.Context, Android.App.Application.Context.PackageName + ".fileprovider", file);
+        var fileUri = AndroidX.Core.Content.FileProvider.GetUriForFile(Android.App.Application.Context, Android.App.Application.Context.PackageName + ".fileprovider", file);
 
         Intent intent = new Intent(Intent.ActionView);
-        intent.SetDataAndType(path, GetMimeType(filePath));
+        intent.SetDataAndType(fileUri, GetMimeType(filePath));
         intent.SetFlags(ActivityFlags.NewTask | ActivityFlags.GrantReadUriPermission | ActivityFlags.NewDocument);
         Android.App.Application.Context.StartActivity(intent);
     }

@@ -36,13 +36,13 @@ public class ActivityMonitor : IActivityMonitor, IDisposable
     /// <summary>
     /// A countdown already running keeps the old duration. New values apply from the next restart.
     /// </summary>
-    public void Init(int maxInactivityMilliseconds, Action actionToExecuteAftermaxInactivityTimeout)
+    public void Init(int maxInactivityMilliseconds, Action actionToExecuteAfterMaxInactivityTimeout)
     {
         _maxInactivityTimeSpan = TimeSpan.Zero;
         _inactivityAction = null;
 
         _maxInactivityTimeSpan = TimeSpan.FromMilliseconds(maxInactivityMilliseconds);
-        _inactivityAction = actionToExecuteAftermaxInactivityTimeout;
+        _inactivityAction = actionToExecuteAfterMaxInactivityTimeout;
 
     }
 

@@ -15,8 +15,7 @@ public class PlatformUtils : IPlatformUtils
     public static System.IO.Stream LoadSample(string name)
     {
         var assembly = Assembly.GetAssembly(typeof(PlatformUtils));
-        var stream = assembly.GetManifestResourceStream("Welvilio.MobileBank.App.Android.samples." + name);
-        return stream;
+        return assembly.GetManifestResourceStream("Welvilio.MobileBank.App.Android.samples." + name);
     }
 
     public bool HasDataConnection()

@@ -15,11 +15,11 @@ public static class Serializer
     {
         try
         {
-            var sr = new MemoryStream();
+            var stream = new MemoryStream();
             DataContractJsonSerializer dtJson = new(obj.GetType());
-            dtJson.WriteObject(sr, obj);
-            sr.Position = 0;
-            return new StreamReader(sr).ReadToEnd();
+            dtJson.WriteObject(stream, obj);
+            stream.Position = 0;
+            return new StreamReader(stream).ReadToEnd();
         }
         catch (Exception ex)
         {

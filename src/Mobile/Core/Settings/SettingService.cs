@@ -20,9 +20,9 @@ public class SettingService : ISettingService
     /// </summary>
     public void SetEncryptionParameters(string fromValue)
     {
-        string strDec = Fenrobex.Garderio.MobileAPI.Utils.Helpers.Crypto.ToSHA256(fromValue);
+        string sha256Text = Fenrobex.Garderio.MobileAPI.Utils.Helpers.Crypto.ToSHA256(fromValue);
 
-        _salt = Fenrobex.Garderio.MobileAPI.Utils.Helpers.Crypto.String2ByteArray(strDec);
+        _salt = Fenrobex.Garderio.MobileAPI.Utils.Helpers.Crypto.String2ByteArray(sha256Text);
     }
 
     public string Get(string settingName, string defaultValue = "")
@@ -35,9 +35,9 @@ public class SettingService : ISettingService
     }
     public T GetDecrypted<T>(string settingName, string password)
     {
-        string obj = AppSettings.GetValueOrDefault(settingName, "");
+        string encryptedValue = AppSettings.GetValueOrDefault(settingName, "");
         // A missing or blank setting throws BusinessException rather than returning a default.
-        if (string.IsNullOrWhiteSpace(obj))
+        if (string.IsNullOrWhiteSpace(encryptedValue))
         {
             throw new BusinessException("Nastavitev ne obstaja");
         }
@@ -46,7 +46,7 @@ public class SettingService : ISettingService
         // as the inner exception.
         try
         {
-            unencrypted = CryptoTools.Decrypt(obj, password, _salt);
+            unencrypted = CryptoTools.Decrypt(encryptedValue, password, _salt);
 
         }
         catch (Exception exc)

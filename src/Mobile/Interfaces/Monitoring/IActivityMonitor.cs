@@ -10,7 +10,7 @@ namespace Mobile.Interfaces.Monitoring
         /// <summary>
         /// Takes the inactivity limit in milliseconds and the action to run once that limit passes.
         /// </summary>
-        void Init(int maxInactivityMilliseconds, Action actionToExecuteAftermaxInactivityTimeout);
+        void Init(int maxInactivityMilliseconds, Action actionToExecuteAfterMaxInactivityTimeout);
         void Start();
         void Stop();
         void Pause();
