@@ -32,8 +32,8 @@ namespace Fenrobex.Garderio.ViewModels
             {
                 // ChangeCanExecute is raised only when the value really changed, so the Continue
                 // button re-evaluates ValidateInput on each edit.
-                bool flag = Set("ActivationCode", ref _activationCode, value, false);
-                if (flag)
+                bool changed = Set("ActivationCode", ref _activationCode, value, false);
+                if (changed)
                 {
                     (ContinueCommand as Command).ChangeCanExecute();
                 }
@@ -45,7 +45,7 @@ namespace Fenrobex.Garderio.ViewModels
             ContinueCommand = new Command(ContinueCommand_OnExecuteAsync, obj => ValidateInput());
         }
 
-        public override Task Initialize(dynamic parameter = null)
+        public override Task Initialize(object parameter = null)
         {
             // The version check runs on the main thread after Initialize returns, so the page is
             // not held up by it.
@@ -61,7 +61,7 @@ namespace Fenrobex.Garderio.ViewModels
                 }
             });
 
-            return base.Initialize((object)parameter);
+            return base.Initialize(parameter);
         }
 
         private async void ContinueCommand_OnExecuteAsync(Object obj)

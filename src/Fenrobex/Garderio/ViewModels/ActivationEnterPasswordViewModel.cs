@@ -30,8 +30,8 @@ namespace Fenrobex.Garderio.ViewModels
             }
             set
             {
-                bool flag = Set("Pass1", ref _pass1, value, false);
-                if (flag)
+                bool changed = Set("Pass1", ref _pass1, value, false);
+                if (changed)
                 {
                     (ContinueCommand as Command).ChangeCanExecute();
                 }
@@ -46,8 +46,8 @@ namespace Fenrobex.Garderio.ViewModels
             }
             set
             {
-                bool flag = Set("Pass2", ref _pass2, value, false);
-                if (flag)
+                bool changed = Set("Pass2", ref _pass2, value, false);
+                if (changed)
                 {
                     (ContinueCommand as Command).ChangeCanExecute();
                 }
@@ -61,11 +61,11 @@ namespace Fenrobex.Garderio.ViewModels
             ContinueCommand = new Command(ContinueCommand_OnExecuteAsync, obj => ValidateInput());
         }
 
-        public override Task Initialize(dynamic parameter = null)
+        public override Task Initialize(object parameter = null)
         {
             InitActivityMonitorForPasswordEntry();
 
-            return base.Initialize((object)parameter);
+            return base.Initialize(parameter);
         }
 
         private void InitActivityMonitorForPasswordEntry()

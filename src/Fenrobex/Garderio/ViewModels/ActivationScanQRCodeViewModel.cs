@@ -28,7 +28,7 @@ namespace Fenrobex.Garderio.ViewModels
             ScanCompletedCommand = new Command<Result>(ScanCompletedCommand_OnExecuteAsync);
         }
 
-        public override async Task Initialize(dynamic parameter = null)
+        public override async Task Initialize(object parameter = null)
         {
             await Task.Yield();
         }
@@ -49,9 +49,9 @@ namespace Fenrobex.Garderio.ViewModels
                 DeviceTool deviceTool = new DeviceTool();
                 // The device identifier is combined with the QR code to build the API info for
                 // this device.
-                String imei = deviceTool.GetDeviceStringForIdentifier();
+                String mobileDevice = deviceTool.GetDeviceStringForIdentifier();
 
-                MobileAPIInfo info = MobileAPIInfo.Create(qrCode, imei);
+                MobileAPIInfo info = MobileAPIInfo.Create(qrCode, mobileDevice);
 
                 // The address is stored before Init so later screens and the version check can use
                 // it.

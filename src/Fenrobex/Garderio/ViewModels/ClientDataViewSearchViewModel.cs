@@ -59,7 +59,7 @@ namespace Fenrobex.Garderio.ViewModels
             // Default range is the last month up to today, e.g. opened on 15 March it covers 15
             // February to 15 March.
             DateFrom = DateTime.Today.AddMonths(-1);
-            DateTo = DateTime.Today; ;
+            DateTo = DateTime.Today;
         }
 
         public override async Task Initialize(object parameter = null)

@@ -25,7 +25,7 @@ namespace Fenrobex.Garderio.ViewModels
             NavigateCommand = new Command<string>(NavigateCommand_OnExecuteAsync);
         }
 
-        public override async Task Initialize(dynamic parameter = null)
+        public override async Task Initialize(object parameter = null)
         {
         }
 

@@ -37,10 +37,10 @@ namespace Fenrobex.Garderio.ViewModels
         {
             get
             {
-                var lastIndex = Id.IndexOf("|");
-                if (lastIndex >= 0)
+                var separatorIndex = Id.IndexOf("|");
+                if (separatorIndex >= 0)
                 {
-                    return Id.Substring(0, lastIndex);
+                    return Id.Substring(0, separatorIndex);
                 }
 
                 return Id;
