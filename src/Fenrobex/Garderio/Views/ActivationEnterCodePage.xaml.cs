@@ -14,7 +14,7 @@ namespace Fenrobex.Garderio.Views
 
 				// Return key already runs ContinueCommand through ReturnCommand; this only moves
 				// focus to the confirm button.
-				entryCode.Completed += (e, a) =>
+				entryCode.Completed += (sender, args) =>
 				{
 					btnConfirm.Focus();
 				};

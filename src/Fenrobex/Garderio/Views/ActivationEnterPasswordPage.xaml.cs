@@ -15,8 +15,8 @@ namespace Fenrobex.Garderio.Views
 
                 // Moves focus forward so the Return key walks from the first password to the
                 // confirmation and then to the button.
-                entryPass1.Completed += (e, a) => entryPass2.Focus();
-                entryPass2.Completed += (e, a) => btnConfirm.Focus();
+                entryPass1.Completed += (sender, args) => entryPass2.Focus();
+                entryPass2.Completed += (sender, args) => btnConfirm.Focus();
             }, true);
         }
     }

@@ -15,9 +15,9 @@ namespace Fenrobex.Garderio.Views
                 InitializeComponent();
 
                 // Completing the description moves focus to the e-mail field.
-                entryDescription.Completed += (e, a) => entryEmail.Focus();
+                entryDescription.Completed += (sender, args) => entryEmail.Focus();
 
-                entryEmail.Completed += (e, a) => btnConfirm.Focus();                
+                entryEmail.Completed += (sender, args) => btnConfirm.Focus();                
             }, true);
         }
 

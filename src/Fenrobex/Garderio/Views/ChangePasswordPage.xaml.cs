@@ -12,12 +12,12 @@ namespace Fenrobex.Garderio.Views
             {
                 InitializeComponent();
 
-                entryPassOld.Completed += (e, a) => entryPass1.Focus();
-                entryPass1.Completed += (e, a) => entryPass2.Focus();
+                entryPassOld.Completed += (sender, args) => entryPass1.Focus();
+                entryPass1.Completed += (sender, args) => entryPass2.Focus();
                 // On the last field, Completed only moves focus to the button; the change itself
                 // runs through ChangeCommand, bound as both ReturnCommand and the button's
                 // Command.
-                entryPass2.Completed += (e, a) => btnConfirm.Focus();
+                entryPass2.Completed += (sender, args) => btnConfirm.Focus();
             }, true);
         }
 

@@ -15,7 +15,7 @@ namespace Fenrobex.Garderio.Views
 
                 // Pressing Go runs LoginCommand through ReturnCommand and also raises Completed,
                 // so focus moves to the confirm button.
-                entryPass.Completed += (e, a) =>
+                entryPass.Completed += (sender, args) =>
                 {
                     btnConfirm.Focus();
                 };

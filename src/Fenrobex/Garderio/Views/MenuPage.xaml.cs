@@ -10,13 +10,13 @@ namespace Fenrobex.Garderio.Views
     {
         public MenuPage()
         {
-            App.ExecuteInTryCatch(new Action(() =>
+            App.ExecuteInTryCatch(() =>
             {
                 InitializeComponent();
                 // Appearing does not initialize the view model, so callers must invoke
                 // ReInitialize themselves.
                 IsViewModelInitOnAppearingEnabled = false;
-            }), true);
+            }, true);
         }
 
         public async Task ReInitialize()

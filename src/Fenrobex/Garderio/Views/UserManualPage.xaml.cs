@@ -4,7 +4,7 @@ namespace Fenrobex.Garderio.Views
     {
         public UserManualPage()
         {
-            global::Fenrobex.Garderio.App.ExecuteInTryCatch(() =>
+            App.ExecuteInTryCatch(() =>
             {
                 // Loads the XAML, which also sets BindingContext from App.Locator.
                 InitializeComponent();
