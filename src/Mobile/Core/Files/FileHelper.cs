@@ -132,22 +132,16 @@ public class FileHelper
 
     public void SaveAndOpenFile(string fileName, byte[] bytes)
     {
-        try
+        // Android 11 and later use the picker. Older versions write straight to Downloads. A
+        // failure goes to the caller, whose handler reports it.
+        if (Build.VERSION.SdkInt >= BuildVersionCodes.R)
         {
-            // Android 11 and later use the picker. Older versions write straight to Downloads.
-            if (Build.VERSION.SdkInt >= BuildVersionCodes.R)
-            {
-                SaveToScopedStorageAndOpen(fileName, bytes);
-            }
-            else
-            {
-                var filePath = SaveToStorage(fileName, bytes);
-                OpenFile(filePath);
-            }
+            SaveToScopedStorageAndOpen(fileName, bytes);
         }
-        catch (Exception ex)
+        else
         {
-            throw;
+            var filePath = SaveToStorage(fileName, bytes);
+            OpenFile(filePath);
         }
     }
 
